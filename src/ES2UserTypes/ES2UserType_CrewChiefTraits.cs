@@ -1,0 +1,35 @@
+using TaldeNix.GALMELIA.Behaviours.Managers;
+
+public class ES2UserType_CrewChiefTraits : ES2Type
+{
+    public ES2UserType_CrewChiefTraits() : base(typeof(RosterManager.CrewChiefTraits))
+    {
+    }
+
+    public override void Write(object obj, ES2Writer writer)
+    {
+        RosterManager.CrewChiefTraits traits = (RosterManager.CrewChiefTraits)obj;
+        writer.Write<bool>(traits.QuickStarter);
+        writer.Write<bool>(traits.LateBird);
+        writer.Write<bool>(traits.RainMaster);
+        writer.Write<bool>(traits.SundayMan);
+        writer.Write<bool>(traits.TireManager);
+    }
+
+    public override object Read(ES2Reader reader)
+    {
+        RosterManager.CrewChiefTraits traits = new RosterManager.CrewChiefTraits();
+        Read(reader, (object)traits);
+        return traits;
+    }
+
+    public override void Read(ES2Reader reader, object target)
+    {
+        RosterManager.CrewChiefTraits traits = (RosterManager.CrewChiefTraits)target;
+        traits.QuickStarter = reader.Read<bool>();
+        traits.LateBird = reader.Read<bool>();
+        traits.RainMaster = reader.Read<bool>();
+        traits.SundayMan = reader.Read<bool>();
+        traits.TireManager = reader.Read<bool>();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace CrewGraphics
+{
+	public class SponsorGraphics : MonoBehaviour
+	{	
+		public Sprite Portrait;
+	}
+}
