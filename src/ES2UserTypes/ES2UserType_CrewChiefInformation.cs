@@ -2,13 +2,13 @@ using TaldeNix.GALMELIA.Behaviours.Managers;
 
 public class ES2UserType_CrewChiefInformation : ES2Type
 {
-    public ES2UserType_CrewChiefInformation() : base(typeof(RosterManager.CrewChiefInformation))
+    public ES2UserType_CrewChiefInformation() : base(typeof(CrewChiefInformation))
     {
     }
 
     public override void Write(object obj, ES2Writer writer)
     {
-        RosterManager.CrewChiefInformation information = (RosterManager.CrewChiefInformation)obj;
+        CrewChiefInformation information = (CrewChiefInformation)obj;
         writer.Write<int>(information.CrewChiefID);
         writer.Write<string>(information.Name);
         writer.Write<int>(information.Age);
@@ -20,14 +20,14 @@ public class ES2UserType_CrewChiefInformation : ES2Type
 
     public override object Read(ES2Reader reader)
     {
-        RosterManager.CrewChiefInformation information = new RosterManager.CrewChiefInformation();
+        CrewChiefInformation information = new CrewChiefInformation();
         Read(reader, (object)information);
         return information;
     }
 
     public override void Read(ES2Reader reader, object target)
     {
-        RosterManager.CrewChiefInformation information = (RosterManager.CrewChiefInformation)target;
+        CrewChiefInformation information = (CrewChiefInformation)target;
         information.CrewChiefID = reader.Read<int>();
         information.Name = reader.Read<string>();
         information.Age = reader.Read<int>();

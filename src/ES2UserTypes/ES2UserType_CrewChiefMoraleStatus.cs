@@ -2,13 +2,13 @@ using TaldeNix.GALMELIA.Behaviours.Managers;
 
 public class ES2UserType_CrewChiefMoraleStatus : ES2Type
 {
-    public ES2UserType_CrewChiefMoraleStatus() : base(typeof(RosterManager.CrewChiefMoraleStatus))
+    public ES2UserType_CrewChiefMoraleStatus() : base(typeof(CrewChiefMoraleStatus))
     {
     }
 
     public override void Write(object obj, ES2Writer writer)
     {
-        RosterManager.CrewChiefMoraleStatus morale = (RosterManager.CrewChiefMoraleStatus)obj;
+        CrewChiefMoraleStatus morale = (CrewChiefMoraleStatus)obj;
         writer.Write<bool>(morale.High);
         writer.Write<bool>(morale.Medium);
         writer.Write<bool>(morale.Low);
@@ -16,14 +16,14 @@ public class ES2UserType_CrewChiefMoraleStatus : ES2Type
 
     public override object Read(ES2Reader reader)
     {
-        RosterManager.CrewChiefMoraleStatus morale = new RosterManager.CrewChiefMoraleStatus();
+        CrewChiefMoraleStatus morale = new CrewChiefMoraleStatus();
         Read(reader, (object)morale);
         return morale;
     }
 
     public override void Read(ES2Reader reader, object target)
     {
-        RosterManager.CrewChiefMoraleStatus morale = (RosterManager.CrewChiefMoraleStatus)target;
+        CrewChiefMoraleStatus morale = (CrewChiefMoraleStatus)target;
         morale.High = reader.Read<bool>();
         morale.Medium = reader.Read<bool>();
         morale.Low = reader.Read<bool>();

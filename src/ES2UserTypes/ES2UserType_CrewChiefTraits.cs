@@ -2,13 +2,13 @@ using TaldeNix.GALMELIA.Behaviours.Managers;
 
 public class ES2UserType_CrewChiefTraits : ES2Type
 {
-    public ES2UserType_CrewChiefTraits() : base(typeof(RosterManager.CrewChiefTraits))
+    public ES2UserType_CrewChiefTraits() : base(typeof(CrewChiefTraits))
     {
     }
 
     public override void Write(object obj, ES2Writer writer)
     {
-        RosterManager.CrewChiefTraits traits = (RosterManager.CrewChiefTraits)obj;
+        CrewChiefTraits traits = (CrewChiefTraits)obj;
         writer.Write<bool>(traits.QuickStarter);
         writer.Write<bool>(traits.LateBird);
         writer.Write<bool>(traits.RainMaster);
@@ -18,14 +18,14 @@ public class ES2UserType_CrewChiefTraits : ES2Type
 
     public override object Read(ES2Reader reader)
     {
-        RosterManager.CrewChiefTraits traits = new RosterManager.CrewChiefTraits();
+        CrewChiefTraits traits = new CrewChiefTraits();
         Read(reader, (object)traits);
         return traits;
     }
 
     public override void Read(ES2Reader reader, object target)
     {
-        RosterManager.CrewChiefTraits traits = (RosterManager.CrewChiefTraits)target;
+        CrewChiefTraits traits = (CrewChiefTraits)target;
         traits.QuickStarter = reader.Read<bool>();
         traits.LateBird = reader.Read<bool>();
         traits.RainMaster = reader.Read<bool>();

@@ -65,7 +65,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
         //DESTROYERS METHODS/*{{{*/
         public void DestroyPart()
         {
-            if(_orderParts.CurrentBikeSelected == OrderPartsManager.BikeSelected.Bike1)
+            if(_orderParts.CurrentBikeSelected == OrderPartsManager.BikeNumber.Bike1)
             {
                 switch(_orderParts.CurrentPartTypeSelected)
                 {

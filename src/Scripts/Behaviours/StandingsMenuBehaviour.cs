@@ -1,7 +1,6 @@
 using UnityEngine;
 using TaldeNix.GALMELIA.Behaviours.Managers;
 using UnityEngine.UI;
-using TaldeNix.GALMELIA.DataController.Race;
 using TaldeNix.GALMELIA.Behaviours.SceneManagers;
 
 namespace TaldeNix.GALMELIA.Behaviours

@@ -9,7 +9,6 @@ using TaldeNix.GALMELIA.Behaviours.PackageControllers;
 using GlobalManagers = TaldeNix.GALMELIA.Behaviours.GlobalManagers;
 using TMPro;
 using static TaldeNix.GALMELIA.Controllers.wheelsController;
-using TaldeNix.GALMELIA.Behaviours.Utility;
 
 namespace TaldeNix.GALMELIA.Behaviours {
     public class PackageBehaviour : MonoBehaviour {
@@ -945,7 +944,7 @@ namespace TaldeNix.GALMELIA.Behaviours {
         {
             if(!GlobalManagers.GameGmanager.DebugMode)
             {
-                if (RaceManager.CurrentWeatherState == RaceManager.WeatherState.Sun || RaceManager.CurrentWeatherState == RaceManager.WeatherState.Cloudy)
+                if (RaceManager.CurrentWeatherState == RaceManager.WeatherState.Clear || RaceManager.CurrentWeatherState == RaceManager.WeatherState.Cloudy)
                 {
                     if (GlobalManager.CurrentTrackGO.GetComponent<TrackData>().Abrasivity > GlobalManagers.GameGmanager.raceController.MediumAbrasivityPercentage / 100)
                     {

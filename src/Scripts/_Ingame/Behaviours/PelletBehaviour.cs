@@ -1,6 +1,5 @@
 using TaldeNix.GALMELIA.Behaviours.GlobalManagers;
 using TaldeNix.GALMELIA.Behaviours.Managers;
-using TaldeNix.GALMELIA.DataObjects;
 using UnityEngine;
 
 namespace TaldeNix.GALMELIA.Behaviours

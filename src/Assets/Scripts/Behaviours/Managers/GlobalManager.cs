@@ -89,7 +89,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
         public static bool RaceEventTutorialDoneBool => GlobalVariables.GetFsmBool("RaceEventTutorialDoneBool").Value;
 
         // le logo de l'équipe du joueur
-        public static UnityEngine.Object PlayerTeamLogoSprite => GlobalVariables.GetFsmObject("PlayerTeamLogoSprite").Value;
+        public static Sprite PlayerTeamLogoSprite => GlobalVariables.GetFsmObject("PlayerTeamLogoSprite").Value as Sprite;
 
         // pour déterminer si des pannes sont possibles lors des courses
         public static bool Rider1EngineFailurePossible => GlobalVariables.GetFsmBool("Rider1EngineFailurePossible").Value;

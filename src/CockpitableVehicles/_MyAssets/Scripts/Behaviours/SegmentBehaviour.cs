@@ -1,7 +1,6 @@
 using UnityEngine;
 using TaldeNix.GALMELIA.Behaviours;
 using TaldeNix.GALMELIA.Behaviours.Managers;
-using TaldeNix.GALMELIA.DataController.Race;
 
 namespace TaldeNix.GALMELIA.Behaviours
 {

@@ -1,7 +1,6 @@
 using HutongGames.PlayMaker;
 using TaldeNix.GALMELIA.Behaviours.Managers.RosterControllers;
 using TaldeNix.GALMELIA.Behaviours.SceneManagers;
-using TaldeNix.Utils;
 using CrewGraphics;
 using TaldeNix.GALMELIA.Behaviours.GlobalManagers;
 using UnityEngine;

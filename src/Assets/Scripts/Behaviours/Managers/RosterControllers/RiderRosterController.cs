@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
-using TaldeNix.GALMELIA.Behaviours.Roster;
-using TaldeNix.GALMELIA.Shared.Enums;
 
 
 namespace TaldeNix.GALMELIA.Behaviours.Managers.RosterControllers

@@ -43,7 +43,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.UIControllers {
 
         //////////////// UPDATE METHODS /////////////////
         public void UpdateWorldChampionRiderView (RiderData rider, Sprite riderPortrait, Sprite riderFlag) {
-            if (rider.Information.Gender == RiderData.Gender.Male) {
+            if (rider.Information.Gender == RosterManager.Gender.Man) {
                 _worldChampionText.text = LocalizationManager.GetTranslation ("World Champion - Male");
             } else {
                 _worldChampionText.text = LocalizationManager.GetTranslation ("World Champion - Female");

@@ -7,6 +7,7 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using TaldeNix.GALMELIA.Behaviours.GlobalManagers;
+using TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers;
 using TaldeNix.GALMELIA.Behaviours.SceneManagers;
 using TaldeNix.GALMELIA.Behaviours.Managers.BikesControllers;
 

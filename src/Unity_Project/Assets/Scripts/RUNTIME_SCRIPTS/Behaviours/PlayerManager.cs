@@ -1,7 +1,5 @@
 using TaldeNix.GALMELIA.Behaviours.GlobalManagers;
 using TaldeNix.GALMELIA.Controllers;
-using TaldeNix.GALMELIA.Controllers.GlobalControllers;
-using TaldeNix.GALMELIA.Controllers.MES;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

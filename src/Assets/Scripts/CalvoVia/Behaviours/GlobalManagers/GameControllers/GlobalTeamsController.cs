@@ -137,7 +137,7 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
             {
                 if(rider.Information.IsRider1)
                 {
-                    if (MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Sunny || MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Cloudy)
+                    if (MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Clear || MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Cloudy)
                     {
                         if (GlobalManager.Team1TireChoiceString == "Rain")
                         {
@@ -211,7 +211,7 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
                 }
                 else
                 {
-                    if (MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Sunny || MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Cloudy)
+                    if (MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Clear || MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Cloudy)
                     {
                         if (GlobalManager.Team2TireChoiceString == "Rain")
                         {
@@ -287,7 +287,7 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
 
             else
             {
-                if (MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Sunny || MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Cloudy)
+                if (MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Clear || MainSceneGlobalSmanager.playerTeamData.SeasonProgression.WeatherForNextRace == RaceManager.WeatherState.Cloudy)
                 {
                     if (GlobalManager.CurrentTrackGO.GetComponent<TrackData>().Abrasivity > GameGmanager.raceController.MediumAbrasivityPercentage / 100f)
                     {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using VacuumShaders.CurvedWorld.Example;
-using TaldeNix.GALMELIA.Behaviours.GlobalData;
 
 namespace TaldeNix.GALMELIA.Behaviours.Managers {
 	public class SavePartManager : MonoBehaviour {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using HutongGames.PlayMaker;
-using TaldeNix.GALMELIA.Behaviours.Singletons;
-using TaldeNix.GALMELIA.Enums;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = System.Random;

@@ -1,11 +1,11 @@
 using System;
-using Managers;
 using TaldeNix.GALMELIA.Behaviours.Managers.OrderPartsControllers;
 using UnityEngine;
 using Random = System.Random;
 
 namespace TaldeNix.GALMELIA.Behaviours.Managers
 {
+    using Data = global::Data;
     public class OrderPartsMenuManager : MonoBehaviour
     {
         #region Instance

@@ -1,5 +1,4 @@
 using System;
-using Managers;
 using TaldeNix.GALMELIA.Behaviours.Managers.OrderPartsControllers;
 using TMPro;
 using UnityEngine;

@@ -27,7 +27,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.SimulationControllers {
 		}
 
 		#region Methods
-		public float simulateLap(float pCornerEntry, float pCornerExit, float pTopSpeed, int segmentNumber, bool bikeUsed) {
+		public float simulateLap(float pCornerEntry, float pCornerExit, float pTopSpeed, int segmentNumber, bool bikeUsed = false) {
 			float vLapTime = 0;
 			if (_waySpline == null) {
 				_waySpline = getWaySpline();

@@ -1,0 +1,83 @@
+// Stand-in for UnityEngine (Unity 2018): Application, Debug, Resources, Screen and the small enums beside them.
+// Written from the project's callers and the shared contract; not Unity's code.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { WindowsPlayer, WindowsEditor, OSXPlayer, OSXEditor, LinuxPlayer, LinuxEditor, IPhonePlayer, Android, WebGLPlayer }
+    public enum SystemLanguage { English, French, German, Italian, Spanish, Unknown }
+
+    public static class Application
+    {
+        /// <summary>GALMELIA_DATA_DIR, default ./save, as a full path.</summary>
+        public static string persistentDataPath
+        {
+            get { return Path.GetFullPath(Environment.GetEnvironmentVariable("GALMELIA_DATA_DIR") ?? "./save"); }
+        }
+        /// <summary>GALMELIA_PLATFORM (a RuntimePlatform name), default WindowsPlayer.</summary>
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                RuntimePlatform p;
+                return Enum.TryParse(Environment.GetEnvironmentVariable("GALMELIA_PLATFORM"), out p) ? p : RuntimePlatform.WindowsPlayer;
+            }
+        }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static void OpenURL(string url) { Engine.Output.WriteLine("OpenURL " + url); }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Engine.Output.WriteLine(Text(message)); }
+        public static void LogWarning(object message) { Engine.Output.WriteLine("Warning: " + Text(message)); }
+        public static void LogError(object message) { Engine.Output.WriteLine("Error: " + Text(message)); }
+        static string Text(object message) { return message == null ? "Null" : message.ToString(); }
+    }
+
+    public static class Screen
+    {
+        public static int sleepTimeout { get; set; }
+    }
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1, SystemSetting = -2;
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> _placeholders = new Dictionary<string, Object>();
+
+        /// <summary>A GameObject prefab or a component of its root from &lt;ResourcesRoot&gt;/path.json; any other asset type
+        /// (Texture, Material, Mesh...) is a blank placeholder named after the path.</summary>
+        public static T Load<T>(string path) where T : Object
+        {
+            if (typeof(T) == typeof(GameObject)) return PrefabJson.Load(path) as T;
+            if (typeof(Component).IsAssignableFrom(typeof(T)))
+            {
+                GameObject root = PrefabJson.Load(path);
+                return root == null ? null : root.GetComponent<T>();
+            }
+            return (T)Placeholder(typeof(T), path);
+        }
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        /// <summary>The one blank asset of that type and name (created on first use).</summary>
+        internal static Object Placeholder(Type type, string name)
+        {
+            string key = type.FullName + ":" + name;
+            Object asset;
+            if (!_placeholders.TryGetValue(key, out asset) || !asset)
+            {
+                asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+                _placeholders[key] = asset;
+            }
+            return asset;
+        }
+        internal static void ClearPlaceholders() { _placeholders.Clear(); }
+    }
+}
