@@ -38,7 +38,6 @@ namespace GalmeliaHost
             new[] { "RaceStartBehaviour" }, new[] { "RaceCameraBehaviour", "Rigidbody" }, new[] { "DebugRaceManager" },
         };
 
-        static readonly Type[] ArtTypes = { typeof(Sprite), typeof(Texture), typeof(Texture2D), typeof(Material), typeof(Mesh), typeof(AudioClip) };
         static readonly Dictionary<string, GameObject> DataHolders = new Dictionary<string, GameObject>();
         static readonly List<Component> SceneComponents = new List<Component>();
         static readonly List<GameObject> Roots = new List<GameObject>();
@@ -203,7 +202,7 @@ namespace GalmeliaHost
                 go.transform.SetParent(parent, false);
                 return go;
             }
-            if (ArtTypes.Contains(type))
+            if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
             {
                 return typeof(Resources).GetMethod("Load").MakeGenericMethod(type).Invoke(null, new object[] { name });
             }

@@ -25,7 +25,22 @@ namespace UnityEngine
                 return Enum.TryParse(Environment.GetEnvironmentVariable("GALMELIA_PLATFORM"), out p) ? p : RuntimePlatform.WindowsPlayer;
             }
         }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        /// <summary>The language of the machine's user interface culture, as a phone's system language.</summary>
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+                {
+                    case "fr": return SystemLanguage.French;
+                    case "de": return SystemLanguage.German;
+                    case "it": return SystemLanguage.Italian;
+                    case "es": return SystemLanguage.Spanish;
+                    case "en": case "iv": return SystemLanguage.English;
+                    default: return SystemLanguage.Unknown;
+                }
+            }
+        }
         public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) { Engine.Output.WriteLine("OpenURL " + url); }
     }
@@ -63,7 +78,12 @@ namespace UnityEngine
             }
             return (T)Placeholder(typeof(T), path);
         }
-        public static void UnloadAsset(Object assetToUnload) { }
+        /// <summary>Lets go of a loaded asset: a later Load of its path gives a fresh one.</summary>
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (var pair in new List<KeyValuePair<string, Object>>(_placeholders))
+                if (ReferenceEquals(pair.Value, assetToUnload)) _placeholders.Remove(pair.Key);
+        }
 
         /// <summary>The one blank asset of that type and name (created on first use).</summary>
         internal static Object Placeholder(Type type, string name)
