@@ -70,6 +70,7 @@ namespace GalmeliaHost
             SceneComponents.Clear();
             CurrentScene = name;
             bool race = name.Equals("Race", StringComparison.OrdinalIgnoreCase);
+            if (!race) GlobalManagerTrack();
             Roots.Clear();
             var roots = Roots;
             foreach (string[] entry in race ? RaceScene : MainScene)
@@ -118,7 +119,7 @@ namespace GalmeliaHost
         /// <summary>The current track's race prefab (way and pit-lane splines, landmarks, grid positions) in the scene.</summary>
         static GameObject BuildTrack()
         {
-            GameObject track = GlobalManagerTrack();
+            GameObject track = FsmVariables.GlobalVariables.GetFsmGameObject("CurrentTrackGO").Value ?? GlobalManagerTrack();
             string path = "Tracks/" + track.GetComponent<TrackData>().TrackName.Replace(" ", "") + "Race";
             GameObject res = Object.Instantiate(PrefabJson.Load(path));
             res.name = "Track";
@@ -126,10 +127,13 @@ namespace GalmeliaHost
             return res;
         }
 
+        /// <summary>What the season FSM does as the main scene loads: CurrentTrackGO is the track of the current round.</summary>
         static GameObject GlobalManagerTrack()
         {
+            List<object> tracks = DataList("Tracks");
+            int round = Mathf.Clamp(FsmVariables.GlobalVariables.GetFsmInt("CurrentRoundInt").Value, 1, tracks.Count);
             var fsm = FsmVariables.GlobalVariables.GetFsmGameObject("CurrentTrackGO");
-            if (fsm.Value == null) fsm.Value = DataList("Tracks").Cast<GameObject>().First();
+            fsm.Value = (GameObject)tracks[round - 1];
             return fsm.Value;
         }
 
