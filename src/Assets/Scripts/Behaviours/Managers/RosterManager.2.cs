@@ -326,5 +326,42 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 				}
 			}
 		}
+
+		private void changeCrewChiefToggleValue (int toggleNumber, Toggle crewChiefToggle)
+		{
+			if (crewChiefToggle.isOn == true)
+			{
+				CrewChiefData crewChief;
+
+				if (MainSceneGlobalSmanager.playerTeamData.PlayerProgression.CurrentFamePointsInt < GameGmanager.Tier2Value)
+				{
+					crewChief = _tier1CrewChiefsList[toggleNumber - 1];
+				}
+				else if (MainSceneGlobalSmanager.playerTeamData.PlayerProgression.CurrentFamePointsInt < GameGmanager.Tier3Value)
+				{
+					crewChief = _tier2CrewChiefsList[toggleNumber - 1];
+				}
+				else if (MainSceneGlobalSmanager.playerTeamData.PlayerProgression.CurrentFamePointsInt < GameGmanager.Tier4Value)
+				{
+					crewChief = _tier3CrewChiefsList[toggleNumber - 1];
+				}
+				else
+				{
+					crewChief = _tier4CrewChiefsList[toggleNumber - 1];
+				}
+
+				GameObject crewChiefGO = (GameObject) MainSceneGlobalSmanager.saveDatasManager.CrewChiefsArrayList[crewChief.Information.CrewChiefID - 1];
+				_crewChiefRosterController.UpdateCrewChiefOverview (crewChief,
+					crewChiefGO.GetComponent<CrewChiefGraphics>().Portrait,
+					crewChiefGO.GetComponent<CrewChiefGraphics>().Flag);
+				_crewChiefRosterController.UpdateContractOfferViews (crewChief);
+				_currentlySelectedCrewChiefGO.Value = crewChiefGO;
+				_currentlySelectedCrewChiefMonthlyWageInt.Value = crewChief.Information.MonthlyWage;
+				_currentlySelectedCrewChiefMonthlyWageString.Value = crewChief.Information.MonthlyWage.ToString ();
+				Destroy (_currentCrewChiefModel);
+				_currentCrewChiefModel = Instantiate (crewChief.Information.ModelPrefab, _crewChiefRosterController.CrewChiefRootGO.transform.position,
+					_crewChiefRosterController.CrewChiefRootGO.transform.rotation, _crewChiefRosterController.CrewChiefRootGO.transform);
+			}
+		}
     }
 }

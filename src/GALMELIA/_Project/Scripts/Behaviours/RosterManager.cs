@@ -89,6 +89,11 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 
         private void setTiersCrewChiefsListAfterClearingFiredCrewChiefsList()
         {
+            _tier1CrewChiefsList.Clear();
+            _tier2CrewChiefsList.Clear();
+            _tier3CrewChiefsList.Clear();
+            _tier4CrewChiefsList.Clear();
+
             for (var i = 0; i < MainSceneGlobalSmanager.saveDatasManager.CrewChiefsArrayList.Count; i++)
             {
                 GameObject crewChief = (GameObject)MainSceneGlobalSmanager.saveDatasManager.CrewChiefsArrayList[i];
