@@ -35,8 +35,11 @@ namespace GalmeliaHost
                     case "quit": return false;
                     case "call": Call(args[0], args.Skip(1).ToArray()); break;
                     case "click": Click(args[0], args.Length > 1 ? args[1] : null); break;
-                    case "set": SetVariable(args[0], string.Join(" ", args.Skip(1))); break;
-                    case "get": Out.WriteLine(args[0] + " = " + Show(Variable(args[0]).RawValue)); break;
+                    case "set":
+                        if (args[0].Contains(".")) SetField(args[0], string.Join(" ", args.Skip(1)));
+                        else SetVariable(args[0], string.Join(" ", args.Skip(1)));
+                        break;
+                    case "get": Out.WriteLine(args[0] + " = " + Show(args[0].Contains(".") ? Resolve(args[0]) : Variable(args[0]).RawValue)); break;
                     case "frames": Engine.Frames(int.Parse(args[0])); break;
                     case "scene": SceneBuilder.LoadScene(args[0]); break;
                     case "texts": Texts(args.Length > 0 ? args[0] : null); break;
@@ -147,6 +150,23 @@ namespace GalmeliaHost
                 current = f.GetValue(current);
             }
             return current;
+        }
+
+        /// <summary>set Type.field[.field] value: what an FSM's Set Property action does (the team's hires, fame...).
+        /// "Riders/5" gives the fifth rider of the data (its component of the field's type).</summary>
+        static void SetField(string path, string text)
+        {
+            int dot = path.LastIndexOf('.');
+            object owner = Resolve(path.Substring(0, dot));
+            FieldInfo f = null;
+            for (Type t = owner.GetType(); t != null && f == null; t = t.BaseType)
+                f = t.GetField(path.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null) throw new ArgumentException("No field " + path);
+            object value;
+            if (typeof(Component).IsAssignableFrom(f.FieldType)) value = ((GameObject)DataObject(text)).GetComponent(f.FieldType);
+            else if (f.FieldType == typeof(GameObject)) value = DataObject(text);
+            else value = Convert(text, f.FieldType);
+            f.SetValue(owner, value);
         }
 
         #endregion
