@@ -181,14 +181,9 @@ namespace GalmeliaHost
         static void SetVariable(string name, string text)
         {
             NamedVariable v = FsmVariables.GlobalVariables.FindVariable(name);
-            if (v == null || v.RawValue == null || v.RawValue is string)
-            {
-                if (v == null) SceneBuilder.SetGlobal(name, Newtonsoft.Json.Linq.JToken.FromObject(text));
-                else v.RawValue = text;
-                return;
-            }
-            Type t = v.RawValue.GetType();
-            v.RawValue = t == typeof(GameObject) ? DataObject(text) : Convert(text, t);
+            if (v == null) SceneBuilder.SetGlobal(name, Newtonsoft.Json.Linq.JToken.FromObject(text));
+            else if (v is FsmGameObject go) go.Value = (GameObject)DataObject(text);
+            else v.RawValue = text;
         }
 
         /// <summary>"Tracks/3": the third object of the data Tracks; else the scene's object of that name.</summary>

@@ -10,6 +10,9 @@ using System.Linq;
 using System.Reflection;
 using HutongGames.PlayMaker;
 using Newtonsoft.Json.Linq;
+using TaldeNix.GALMELIA.Behaviours;
+using TaldeNix.GALMELIA.Behaviours.GlobalManagers;
+using TaldeNix.GALMELIA.Behaviours.Managers;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -84,6 +87,8 @@ namespace GalmeliaHost
             foreach (Component c in SceneComponents.ToList()) Wire(c, 0);
             foreach (Component c in SceneComponents.ToList()) ApplySettings(c);
             foreach (GameObject go in roots) go.SetActive(true);
+            if (race) PrepareRace(roots.Last());
+            else SaveDatasManager.INSTANCE.InitSaveArrayLists();
             Engine.Frame();
         }
 
@@ -125,6 +130,28 @@ namespace GalmeliaHost
             res.name = "Track";
             res.SetActive(false);
             return res;
+        }
+
+        /// <summary>What the race scene holds besides its managers: only as many grid positions as riders race (with more
+        /// than 20, BikesManager fills every position with teamsRidersList[position - 1]), and the race management FSM's part.</summary>
+        static void PrepareRace(GameObject track)
+        {
+            int riders = GameGmanager.globalTeamsController.teamsRidersList.Count;
+            foreach (GridStartPositionBehaviour grid in track.GetComponentsInChildren<GridStartPositionBehaviour>(true))
+                if (grid.position > riders) Object.DestroyImmediate(grid.gameObject);
+            new GameObject("RaceManagementFSM").AddComponent<RaceManagementFSM>();
+        }
+
+        /// <summary>The race management FSM's state that the host plays: LoadManagerScene brings back the main scene.</summary>
+        class RaceManagementFSM : MonoBehaviour
+        {
+            int _seen = PlayMakerFSM.SentEvents.Count;
+
+            void LateUpdate()
+            {
+                for (; _seen < PlayMakerFSM.SentEvents.Count; _seen++)
+                    if (PlayMakerFSM.SentEvents[_seen].EndsWith(": " + BikesManager.LOAD_MANAGER_SCENE_STRING)) { LoadScene("Main"); return; }
+            }
         }
 
         /// <summary>What the season FSM does as the main scene loads: CurrentTrackGO is the track of the current round.</summary>

@@ -940,7 +940,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
                 try
                 {
-                    resultsModule = raceResultsMenuList[pPos - 1];
+                    resultsModule = raceResultsMenuList[pPos - 2];
                 }
                 catch (ArgumentOutOfRangeException e)
                 {
