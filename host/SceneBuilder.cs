@@ -54,6 +54,7 @@ namespace GalmeliaHost
         /// <summary>A new game: every object and global is let go, the globals get their starting values, the main scene loads.</summary>
         public static void NewGame(int? seed = null)
         {
+            Engine.UnloadScene();
             Engine.Reset();
             FsmVariables.ResetGlobals();
             PlayMakerFSM.SentEvents.Clear();
@@ -92,10 +93,12 @@ namespace GalmeliaHost
             Engine.Frame();
         }
 
-        /// <summary>The scene's component of that type (by short or full name), or null.</summary>
+        /// <summary>The scene's component of that type (by short or full name), else such a component kept across scenes
+        /// (GameGmanager), or null.</summary>
         public static Component Find(string typeName)
         {
-            return SceneComponents.FirstOrDefault(c => c != null && (c.GetType().Name == typeName || c.GetType().FullName == typeName));
+            Func<Component, bool> named = c => c != null && (c.GetType().Name == typeName || c.GetType().FullName == typeName);
+            return SceneComponents.FirstOrDefault(named) ?? Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(named);
         }
 
         public static T Find<T>() where T : Component
@@ -136,7 +139,9 @@ namespace GalmeliaHost
         /// than 20, BikesManager fills every position with teamsRidersList[position - 1]), and the race management FSM's part.</summary>
         static void PrepareRace(GameObject track)
         {
-            int riders = GameGmanager.globalTeamsController.teamsRidersList.Count;
+            // Each read of teamsRidersList may add one more hired rider, as BikesManager's reads will: read until it holds them all.
+            int riders = 0;
+            while (riders != GameGmanager.globalTeamsController.teamsRidersList.Count) riders = GameGmanager.globalTeamsController.teamsRidersList.Count;
             foreach (GridStartPositionBehaviour grid in track.GetComponentsInChildren<GridStartPositionBehaviour>(true))
                 if (grid.position > riders) Object.DestroyImmediate(grid.gameObject);
             new GameObject("RaceManagementFSM").AddComponent<RaceManagementFSM>();

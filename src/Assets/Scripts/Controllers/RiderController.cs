@@ -1009,7 +1009,8 @@ namespace TaldeNix.GALMELIA.Controllers
                 return;
             }
 
-            if (distance >= RaceManager.PitStopSpline.Length)
+            //La moto lit la piste un mètre devant elle (PackageBehaviour.setAngle) : elle quitte la pit lane avant son dernier mètre
+            if (distance + 1 >= RaceManager.PitStopSpline.Length)
             {
                 leavePitLane();
             }

@@ -347,7 +347,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
             if (!PlayerManager.getPlayerMoto1().inCrash && !PlayerManager.getPlayerMoto1().EngineDead)
                 attitudeBtns.updateCrashRiskViews(1);
 
-            if ((GameGmanager.globalTeamsController.teamsRidersList.Count > 20 || GameGmanager.DebugMode) && !PlayerManager.getPlayerMoto2().inCrash && !PlayerManager.getPlayerMoto2().EngineDead)
+            if (PlayerManager.checkIfPlayerRider2Exist() && !PlayerManager.getPlayerMoto2().inCrash && !PlayerManager.getPlayerMoto2().EngineDead)
                 attitudeBtns.updateCrashRiskViews(2);
 
             _standingsController.Update();
@@ -393,7 +393,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
         /// </summary>
         private void checkForRider2UIEnable()
         {
-            if (GameGmanager.globalTeamsController.teamsRidersList.Count > 20 || GameGmanager.DebugMode)
+            if (PlayerManager.checkIfPlayerRider2Exist())
             {
                 _rider2RootGO.SetActive(true);
                 _attitudeBtns.initRider2();

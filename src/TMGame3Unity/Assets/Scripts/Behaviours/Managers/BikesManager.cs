@@ -734,7 +734,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
             UIManager.attitudeBtns.updateCrashRiskViews(1);
 
             //Change crash risk for 24 maces
-            if(GameGmanager.globalTeamsController.teamsRidersList.Count > 20) //Awful unless we enable the bike on all positions
+            if(PlayerManager.checkIfPlayerRider2Exist()) //Awful unless we enable the bike on all positions
             {
                 UIManager.attitudeBtns.updateCrashRiskViews(2);
             }

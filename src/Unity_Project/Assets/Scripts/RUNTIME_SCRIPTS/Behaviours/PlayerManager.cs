@@ -141,7 +141,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
                     break;
             }
 
-            if (GameGmanager.globalTeamsController.teamsRidersList.Count > 20 || GameGmanager.DebugMode)
+            if (checkIfPlayerRider2Exist())
             {
                 // we set the attitude of the player manager to match the attitude set in the Pre-Race before the race begins.                
                 switch (GlobalManager.Team2RiderAttitudeString)
@@ -212,7 +212,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
             }
 
 
-            if (GameGmanager.globalTeamsController.teamsRidersList.Count > 20 || GameGmanager.DebugMode)
+            if (checkIfPlayerRider2Exist())
             {
                 // we set the tires of the player manager to match the tires set in the Pre-Race before the race begins.
                 switch (GlobalManager.Team2TireChoiceString)
