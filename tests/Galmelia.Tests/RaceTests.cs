@@ -30,7 +30,6 @@ namespace Galmelia.Tests
         /// planned; the first track cut to that many laps.</summary>
         static string Race(int laps = 1, int riders = 2)
         {
-            Engine.UnloadScene(); // a new game's reset skips OnDestroy, which takes the cameras and landmarks off their static lists
             Play.Start();
             for (int n = 1; n <= riders; n++)
             {
@@ -88,8 +87,7 @@ namespace Galmelia.Tests
             Assert.Contains("ShowStartingLights", shown);
             Assert.Contains("HideStartingLights", R("frames 40"));
             Race();
-            F(GameGmanager.instance, "_skipRaceStartPocedure").SetValue(GameGmanager.instance, true);
-            R("call RaceManager.PM_IndicateLoadingScreenHidden");
+            R("set GameGmanager._skipRaceStartPocedure true", "call RaceManager.PM_IndicateLoadingScreenHidden");
             for (frames = 0; !RaceManager.raceStarted; frames++) R("frames 1");
             Assert.InRange(frames, 70, 100);
         }
@@ -271,10 +269,8 @@ namespace Galmelia.Tests
         [Fact]
         public void DebugButtonsAndDebugMode()
         {
-            Engine.UnloadScene();
             Play.Start();
-            F(GameGmanager.instance, "_debugMode").SetValue(GameGmanager.instance, true);
-            GameGmanager.globalTeamsController.ResetGlobalTeams();
+            R("set GameGmanager._debugMode true", "call MainSceneGlobalSmanager.PM_ResetGlobalTeams");
             Assert.DoesNotContain("Error", R("scene Race", "call RaceManager.PM_IndicateLoadingScreenHidden", "frames 200"));
             Assert.True(RaceManager.raceStarted && BikesManager.motos.Length == 24);
             Assert.Contains("_rider2Name = " + Moto2.myRider.getName(), R("texts UIManager"));
