@@ -262,14 +262,7 @@ namespace FluffyUnderware.Curvy
             // Keep the sample itself if the refinement did not beat it (e.g. at an open end)
             if (SqrDistance(PointAtUnclampedTF(tf), localPosition) > bestSq)
                 tf = center;
-            if (_builtClosed)
-            {
-                tf %= 1.0;
-                if (tf < 0.0)
-                    tf += 1.0;
-            }
-            else
-                tf = Math.Max(0.0, Math.Min(1.0, tf));
+            tf = WrapOrClamp(tf);
             float result = (float)tf;
             // On a closed spline TF 1 is TF 0
             return _builtClosed && result >= 1f ? 0f : result;
@@ -445,20 +438,21 @@ namespace FluffyUnderware.Curvy
             localF = (float)(x - seg);
         }
 
+        /// <summary>A TF that may step past the ends, wrapped when Closed, clamped otherwise.</summary>
+        double WrapOrClamp(double tf)
+        {
+            if (!_builtClosed)
+                return Math.Max(0.0, Math.Min(1.0, tf));
+            tf %= 1.0;
+            return tf < 0.0 ? tf + 1.0 : tf;
+        }
+
         /// <summary>Position for a TF that may step past the ends (wrapped when Closed, clamped otherwise).</summary>
         Vector3 PointAtUnclampedTF(double tf)
         {
-            if (_builtClosed)
-            {
-                tf %= 1.0;
-                if (tf < 0.0)
-                    tf += 1.0;
-            }
-            else
-                tf = Math.Max(0.0, Math.Min(1.0, tf));
             int seg;
             float f;
-            SplitTF((float)tf, out seg, out f);
+            SplitTF((float)WrapOrClamp(tf), out seg, out f);
             return EvaluateSegment(seg, f);
         }
 
