@@ -7,8 +7,6 @@ namespace AppodealAds.Unity.Common
     public interface IRewardedVideoAdListener
     {
         void onRewardedVideoLoaded(bool isPrecache);
-        void onRewardedVideoFailedToLoad();
-        void onRewardedVideoExpired();
         void onRewardedVideoShown();
         void onRewardedVideoFinished(double amount, string name);
         void onRewardedVideoClosed(bool finished);

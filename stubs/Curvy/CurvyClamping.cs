@@ -5,40 +5,6 @@ namespace FluffyUnderware.Curvy
     public enum CurvyClamping
     {
         /// <summary>Held at the nearest end.</summary>
-        Clamp,
-        /// <summary>Wrapped around (0 follows the end).</summary>
-        Loop,
-        /// <summary>Goes back and forth between both ends.</summary>
-        PingPong
-    }
-
-    internal static class CurvyClampingUtility
-    {
-        /// <summary>Brings value into [0, max] according to the clamping mode.</summary>
-        public static float Apply(float value, float max, CurvyClamping clamping)
-        {
-            if (max <= 0f)
-                return 0f;
-            switch (clamping)
-            {
-                case CurvyClamping.Loop:
-                    if (value >= 0f && value <= max)
-                        return value;
-                    float r = value % max;
-                    if (r < 0f)
-                        r += max;
-                    return r;
-                case CurvyClamping.PingPong:
-                    if (value >= 0f && value <= max)
-                        return value;
-                    float period = 2f * max;
-                    float p = value % period;
-                    if (p < 0f)
-                        p += period;
-                    return p <= max ? p : period - p;
-                default:
-                    return value < 0f ? 0f : (value > max ? max : value);
-            }
-        }
+        Clamp
     }
 }

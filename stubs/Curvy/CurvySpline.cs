@@ -42,12 +42,6 @@ namespace FluffyUnderware.Curvy
         #endregion
 
         #region Structure
-        /// <summary>The control points, in child order.</summary>
-        public List<CurvySplineSegment> ControlPoints
-        {
-            get { EnsureFresh(); return _controlPoints; }
-        }
-
         /// <summary>The control points that start a segment (all of them when Closed, all but the last otherwise).</summary>
         public List<CurvySplineSegment> Segments
         {
@@ -93,116 +87,56 @@ namespace FluffyUnderware.Curvy
 
         #region TF, distance and segments
         /// <summary>Distance along the spline of the point at TF.</summary>
-        public float TFToDistance(float tf, CurvyClamping clamping = CurvyClamping.Clamp)
+        public float TFToDistance(float tf)
         {
             EnsureFresh();
             if (_segCount == 0)
                 return 0f;
             int seg;
             float f;
-            SplitTF(CurvyClampingUtility.Apply(tf, 1f, clamping), out seg, out f);
+            SplitTF(Clamp(tf, 1f), out seg, out f);
             return _segStart[seg] + LocalFToLocalDistance(seg, f);
         }
 
         /// <summary>TF of the point at that distance along the spline.</summary>
-        public float DistanceToTF(float distance, CurvyClamping clamping = CurvyClamping.Clamp)
+        public float DistanceToTF(float distance)
         {
             EnsureFresh();
             if (_segCount == 0)
                 return 0f;
-            float d = CurvyClampingUtility.Apply(distance, _length, clamping);
+            float d = Clamp(distance, _length);
             int seg = SegmentIndexAtDistance(d);
             return (seg + LocalDistanceToLocalF(seg, d - _segStart[seg])) / _segCount;
         }
 
         /// <summary>The segment that holds that distance.</summary>
-        public CurvySplineSegment DistanceToSegment(float distance, CurvyClamping clamping = CurvyClamping.Clamp)
+        public CurvySplineSegment DistanceToSegment(float distance, CurvyClamping clamping)
         {
             EnsureFresh();
             if (_segCount == 0)
                 return null;
-            return _segments[SegmentIndexAtDistance(CurvyClampingUtility.Apply(distance, _length, clamping))];
+            return _segments[SegmentIndexAtDistance(Clamp(distance, _length))];
         }
 
-        /// <summary>The segment that holds TF, and the local F inside it.</summary>
-        public CurvySplineSegment TFToSegment(float tf, out float localF, CurvyClamping clamping = CurvyClamping.Clamp)
-        {
-            EnsureFresh();
-            localF = 0f;
-            if (_segCount == 0)
-                return null;
-            int seg;
-            SplitTF(CurvyClampingUtility.Apply(tf, 1f, clamping), out seg, out localF);
-            return _segments[seg];
-        }
-
-        /// <summary>The segment that holds TF.</summary>
-        public CurvySplineSegment TFToSegment(float tf, CurvyClamping clamping = CurvyClamping.Clamp)
-        {
-            float localF;
-            return TFToSegment(tf, out localF, clamping);
-        }
-
-        /// <summary>TF of a point given by its segment and local F.</summary>
-        public float SegmentToTF(CurvySplineSegment segment, float localF = 0f)
-        {
-            EnsureFresh();
-            if (_segCount == 0 || segment == null)
-                return 0f;
-            int seg = segment.SegmentIndex;
-            if (seg < 0)
-                return segment.ControlPointIndex <= 0 ? 0f : 1f;
-            return (seg + localF) / _segCount;
-        }
         #endregion
 
         #region Interpolation
         /// <summary>Position (spline's local space) at TF.</summary>
-        public Vector3 Interpolate(float tf, CurvyClamping clamping = CurvyClamping.Clamp)
+        public Vector3 Interpolate(float tf)
         {
             EnsureFresh();
             if (_segCount == 0)
                 return _points.Length > 0 ? _points[0] : Vector3.zero;
             int seg;
             float f;
-            SplitTF(CurvyClampingUtility.Apply(tf, 1f, clamping), out seg, out f);
+            SplitTF(Clamp(tf, 1f), out seg, out f);
             return EvaluateSegment(seg, f);
         }
 
-        /// <summary>Position (spline's local space) at TF.</summary>
-        public Vector3 InterpolateFast(float tf, CurvyClamping clamping = CurvyClamping.Clamp)
-        {
-            return Interpolate(tf, clamping);
-        }
-
         /// <summary>Position (spline's local space) at that distance along the spline.</summary>
-        public Vector3 InterpolateByDistance(float distance, CurvyClamping clamping = CurvyClamping.Clamp)
+        public Vector3 InterpolateByDistanceFast(float distance)
         {
-            return Interpolate(DistanceToTF(distance, clamping));
-        }
-
-        /// <summary>Position (spline's local space) at that distance along the spline.</summary>
-        public Vector3 InterpolateByDistanceFast(float distance, CurvyClamping clamping = CurvyClamping.Clamp)
-        {
-            return Interpolate(DistanceToTF(distance, clamping));
-        }
-
-        /// <summary>Unit tangent (direction of travel, spline's local space) at TF.</summary>
-        public Vector3 GetTangent(float tf, CurvyClamping clamping = CurvyClamping.Clamp)
-        {
-            EnsureFresh();
-            if (_segCount == 0)
-                return Vector3.forward;
-            int seg;
-            float f;
-            SplitTF(CurvyClampingUtility.Apply(tf, 1f, clamping), out seg, out f);
-            return SegmentTangent(seg, f);
-        }
-
-        /// <summary>Unit tangent at that distance along the spline.</summary>
-        public Vector3 GetTangentByDistance(float distance, CurvyClamping clamping = CurvyClamping.Clamp)
-        {
-            return GetTangent(DistanceToTF(distance, clamping));
+            return Interpolate(DistanceToTF(distance));
         }
 
         /// <summary>TF of the point of the spline nearest to a position given in the spline's local space.</summary>
@@ -287,12 +221,6 @@ namespace FluffyUnderware.Curvy
         {
             EnsureFresh();
             return seg < 0 || seg >= _segCount ? 0f : _segLength[seg];
-        }
-
-        internal Vector3 SegmentPoint(int seg, float localF)
-        {
-            EnsureFresh();
-            return EvaluateSegment(seg, Clamp01(localF));
         }
 
         internal Vector3 SegmentTangentAt(int seg, float localF)
@@ -562,6 +490,14 @@ namespace FluffyUnderware.Curvy
         static float Clamp01(float f)
         {
             return f < 0f ? 0f : (f > 1f ? 1f : f);
+        }
+
+        /// <summary>A TF or a distance held in [0, max] (0 when max is not positive).</summary>
+        static float Clamp(float value, float max)
+        {
+            if (max <= 0f)
+                return 0f;
+            return value < 0f ? 0f : (value > max ? max : value);
         }
         #endregion
     }

@@ -26,23 +26,10 @@ namespace FluffyUnderware.Curvy
             }
         }
 
-        /// <summary>Index of this control point in the spline's ControlPoints.</summary>
-        public int ControlPointIndex
-        {
-            get { return Refreshed() ? _controlPointIndex : -1; }
-        }
-
-        /// <summary>Index of this segment in the spline's Segments (-1 when it starts no segment).</summary>
-        public int SegmentIndex
-        {
-            get { return Refreshed() ? _segmentIndex : -1; }
-        }
-
         /// <summary>The control point's world position.</summary>
         public Vector3 position
         {
             get { return transform.position; }
-            set { transform.position = value; }
         }
 
         /// <summary>The next control point (wrapping when the spline is Closed; null after the last one otherwise).</summary>
@@ -71,12 +58,6 @@ namespace FluffyUnderware.Curvy
             get { return Refreshed() ? _spline.SegmentLength(_segmentIndex) : 0f; }
         }
 
-        /// <summary>Spline TF of a local F of this segment.</summary>
-        public float LocalFToTF(float localF)
-        {
-            return Refreshed() ? _spline.SegmentToTF(this, localF) : 0f;
-        }
-
         /// <summary>Distance from the segment's start of a local F.</summary>
         public float LocalFToDistance(float localF)
         {
@@ -91,16 +72,6 @@ namespace FluffyUnderware.Curvy
         #endregion
 
         #region Interpolation
-        /// <summary>Position (spline's local space) at a local F of this segment.</summary>
-        public Vector3 Interpolate(float localF)
-        {
-            if (!Refreshed())
-                return transform.localPosition;
-            if (_segmentIndex < 0)
-                return transform.localPosition;
-            return _spline.SegmentPoint(_segmentIndex, localF);
-        }
-
         /// <summary>Unit tangent (spline's local space) at a local F of this segment.</summary>
         public Vector3 GetTangent(float localF)
         {

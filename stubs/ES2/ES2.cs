@@ -12,8 +12,6 @@ using UnityEngine;
 
 public static class ES2
 {
-    static readonly object _lock = new object();
-
     /// <summary>Saves a value under the path's tag (replacing the file's content when there is no tag).</summary>
     public static void Save<T>(T param, string identifier)
     {
@@ -21,19 +19,9 @@ public static class ES2
         var values = new JArray();
         using (var writer = new ES2Writer(values))
             writer.Write<T>(param);
-        lock (_lock)
-        {
-            JObject file = path.Tag == null ? new JObject() : (ReadFile(path.File) ?? new JObject());
-            file[path.Tag ?? ""] = values[0];
-            WriteFile(path.File, file);
-        }
-    }
-
-    /// <summary>Loads the value saved under the path's tag.</summary>
-    public static T Load<T>(string identifier)
-    {
-        using (ES2Reader reader = OpenTag(identifier))
-            return reader.Read<T>();
+        JObject file = path.Tag == null ? new JObject() : (ReadFile(path.File) ?? new JObject());
+        file[path.Tag ?? ""] = values[0];
+        WriteFile(path.File, file);
     }
 
     /// <summary>Loads the value saved under the path's tag into an existing object, through its ES2Type.</summary>
@@ -49,48 +37,39 @@ public static class ES2
     public static bool Exists(string identifier)
     {
         ES2Path path = ES2Path.Parse(identifier);
-        lock (_lock)
-        {
-            if (!File.Exists(path.File))
-                return false;
-            if (path.Tag == null)
-                return true;
-            JObject file = ReadFile(path.File);
-            return file != null && file.Property(path.Tag) != null;
-        }
+        if (!File.Exists(path.File))
+            return false;
+        if (path.Tag == null)
+            return true;
+        JObject file = ReadFile(path.File);
+        return file != null && file.Property(path.Tag) != null;
     }
 
     /// <summary>Deletes the file, or only the tag when the path has one.</summary>
     public static void Delete(string identifier)
     {
         ES2Path path = ES2Path.Parse(identifier);
-        lock (_lock)
+        if (!File.Exists(path.File))
+            return;
+        if (path.Tag == null)
         {
-            if (!File.Exists(path.File))
-                return;
-            if (path.Tag == null)
-            {
-                File.Delete(path.File);
-                return;
-            }
-            JObject file = ReadFile(path.File);
-            if (file != null && file.Remove(path.Tag))
-                WriteFile(path.File, file);
+            File.Delete(path.File);
+            return;
         }
+        JObject file = ReadFile(path.File);
+        if (file != null && file.Remove(path.Tag))
+            WriteFile(path.File, file);
     }
 
     static ES2Reader OpenTag(string identifier)
     {
         ES2Path path = ES2Path.Parse(identifier);
+        if (!File.Exists(path.File))
+            throw new FileNotFoundException("ES2: the file " + path.File + " does not exist.", path.File);
+        JObject file = ReadFile(path.File);
         JToken value;
-        lock (_lock)
-        {
-            if (!File.Exists(path.File))
-                throw new FileNotFoundException("ES2: the file " + path.File + " does not exist.", path.File);
-            JObject file = ReadFile(path.File);
-            if (file == null || !file.TryGetValue(path.Tag ?? "", out value))
-                throw new KeyNotFoundException("ES2: the file " + path.File + " has no tag '" + (path.Tag ?? "") + "'.");
-        }
+        if (file == null || !file.TryGetValue(path.Tag ?? "", out value))
+            throw new KeyNotFoundException("ES2: the file " + path.File + " has no tag '" + (path.Tag ?? "") + "'.");
         return new ES2Reader(new JArray(value));
     }
 

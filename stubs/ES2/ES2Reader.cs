@@ -3,7 +3,6 @@
 // Reads back, in order, the values an ES2Writer wrote (see ES2Writer for the format). A value of a class
 // that has an ES2Type is handed to it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using Newtonsoft.Json.Linq;
@@ -83,35 +82,13 @@ public class ES2Reader : IDisposable
             return (string)token;
         if (t == typeof(bool))
             return (bool)token;
-        if (t == typeof(char))
-            return ((string)token)[0];
-        if (t.IsPrimitive || t == typeof(decimal))
+        if (t.IsPrimitive)
             return Convert.ChangeType(((JValue)token).Value, t, CultureInfo.InvariantCulture);
 
         if (t == typeof(Color))
         {
             float[] f = Floats(token, 4);
             return new Color(f[0], f[1], f[2], f[3]);
-        }
-        if (t == typeof(Vector2))
-        {
-            float[] f = Floats(token, 2);
-            return new Vector2(f[0], f[1]);
-        }
-        if (t == typeof(Vector3))
-        {
-            float[] f = Floats(token, 3);
-            return new Vector3(f[0], f[1], f[2]);
-        }
-        if (t == typeof(Vector4))
-        {
-            float[] f = Floats(token, 4);
-            return new Vector4(f[0], f[1], f[2], f[3]);
-        }
-        if (t == typeof(Quaternion))
-        {
-            float[] f = Floats(token, 4);
-            return new Quaternion(f[0], f[1], f[2], f[3]);
         }
 
         ES2Type es2Type = ES2TypeRegistry.Find(t);
@@ -123,23 +100,15 @@ public class ES2Reader : IDisposable
             return InFrame((JArray)obj["values"], () => es2Type.Read(this));
         }
 
-        Type element = ES2Format.ElementType(t);
-        if (element != null)
+        if (t.IsArray)
         {
             JArray items = token as JArray;
             if (items == null)
                 throw new FormatException("ES2: the saved value is not a " + t.Name + ".");
-            if (t.IsArray)
-            {
-                Array array = Array.CreateInstance(element, items.Count);
-                for (int i = 0; i < items.Count; i++)
-                    array.SetValue(FromToken(element, items[i]), i);
-                return array;
-            }
-            IList list = (IList)Activator.CreateInstance(t);
-            foreach (JToken item in items)
-                list.Add(FromToken(element, item));
-            return list;
+            Array array = Array.CreateInstance(t.GetElementType(), items.Count);
+            for (int i = 0; i < items.Count; i++)
+                array.SetValue(FromToken(t.GetElementType(), items[i]), i);
+            return array;
         }
 
         throw new NotSupportedException("ES2: cannot read a " + t.FullName + ": the project has no ES2Type for it.");

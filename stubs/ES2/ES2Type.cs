@@ -49,24 +49,13 @@ public abstract class ES2Type
 /// <summary>The ES2Type of each handled class, found in the loaded assemblies.</summary>
 internal static class ES2TypeRegistry
 {
-    static readonly object _lock = new object();
     static readonly Dictionary<Type, ES2Type> _types = new Dictionary<Type, ES2Type>();
     static readonly HashSet<Assembly> _scanned = new HashSet<Assembly>();
-    static readonly HashSet<Type> _created = new HashSet<Type>();
-    static volatile bool _assembliesLoaded = true;
-
-    static ES2TypeRegistry()
-    {
-        AppDomain.CurrentDomain.AssemblyLoad += (sender, args) => _assembliesLoaded = true;
-    }
 
     internal static void Register(ES2Type es2Type)
     {
-        lock (_lock)
-        {
-            if (es2Type.type != null)
-                _types[es2Type.type] = es2Type;
-        }
+        if (es2Type.type != null)
+            _types[es2Type.type] = es2Type;
     }
 
     /// <summary>The ES2Type for t, for its base classes, or null.</summary>
@@ -75,21 +64,18 @@ internal static class ES2TypeRegistry
         if (t == null)
             return null;
         ES2Type found = Lookup(t);
-        if (found == null && _assembliesLoaded && ScanNewAssemblies())
+        if (found == null && ScanNewAssemblies())
             found = Lookup(t);
         return found;
     }
 
     static ES2Type Lookup(Type t)
     {
-        lock (_lock)
+        for (Type c = t; c != null && c != typeof(object); c = c.BaseType)
         {
-            for (Type c = t; c != null && c != typeof(object); c = c.BaseType)
-            {
-                ES2Type es2Type;
-                if (_types.TryGetValue(c, out es2Type))
-                    return es2Type;
-            }
+            ES2Type es2Type;
+            if (_types.TryGetValue(c, out es2Type))
+                return es2Type;
         }
         return null;
     }
@@ -97,29 +83,24 @@ internal static class ES2TypeRegistry
     /// <summary>Creates one instance of every ES2Type subclass of the assemblies not yet scanned; true if any was new.</summary>
     static bool ScanNewAssemblies()
     {
-        _assembliesLoaded = false;
         var fresh = new List<Type>();
         string stubsName = typeof(ES2Type).Assembly.GetName().Name;
-        lock (_lock)
+        foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
         {
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            if (!_scanned.Add(assembly))
+                continue;
+            if (assembly != typeof(ES2Type).Assembly && !References(assembly, stubsName))
+                continue;
+            Type[] types;
+            try { types = assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types; }
+            foreach (Type t in types)
             {
-                if (!_scanned.Add(assembly))
+                if (t == null || t.IsAbstract || t.ContainsGenericParameters || !t.IsSubclassOf(typeof(ES2Type)))
                     continue;
-                if (assembly != typeof(ES2Type).Assembly && !References(assembly, stubsName))
+                if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
                     continue;
-                Type[] types;
-                try { types = assembly.GetTypes(); }
-                catch (ReflectionTypeLoadException e) { types = e.Types; }
-                foreach (Type t in types)
-                {
-                    if (t == null || t.IsAbstract || t.ContainsGenericParameters || !t.IsSubclassOf(typeof(ES2Type)))
-                        continue;
-                    if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
-                        continue;
-                    if (_created.Add(t))
-                        fresh.Add(t);
-                }
+                fresh.Add(t);
             }
         }
         foreach (Type t in fresh)

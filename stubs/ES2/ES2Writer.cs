@@ -1,11 +1,10 @@
 // Stand-in for Easy Save 2: ES2Writer. Written from the project's callers; not Easy Save's code.
 //
 // Writes values in order. Each value becomes one JSON token of the tag's entry in the save file:
-// numbers, bools, strings as they are, enums by name, Color/Vector/Quaternion as arrays of numbers,
-// arrays and lists as JSON arrays, null as null, and a value of a class that has an ES2Type as
+// numbers, bools, strings as they are, enums by name, a Color as an array of numbers, arrays as JSON
+// arrays, null as null, and a value of a class that has an ES2Type as
 // {"type": "<class>", "values": [ what its ES2Type wrote, in order ]}.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -49,12 +48,6 @@ public class ES2Writer : IDisposable
             return new JValue((bool)value);
         if (t == typeof(float))
             return new JValue((float)value);
-        if (t == typeof(double))
-            return new JValue((double)value);
-        if (t == typeof(decimal))
-            return new JValue((decimal)value);
-        if (t == typeof(char))
-            return new JValue(value.ToString());
         if (t.IsPrimitive)
             return new JValue(Convert.ToInt64(value));
 
@@ -62,26 +55,6 @@ public class ES2Writer : IDisposable
         {
             Color c = (Color)value;
             return new JArray(c.r, c.g, c.b, c.a);
-        }
-        if (value is Vector2)
-        {
-            Vector2 v = (Vector2)value;
-            return new JArray(v.x, v.y);
-        }
-        if (value is Vector3)
-        {
-            Vector3 v = (Vector3)value;
-            return new JArray(v.x, v.y, v.z);
-        }
-        if (value is Vector4)
-        {
-            Vector4 v = (Vector4)value;
-            return new JArray(v.x, v.y, v.z, v.w);
-        }
-        if (value is Quaternion)
-        {
-            Quaternion q = (Quaternion)value;
-            return new JArray(q.x, q.y, q.z, q.w);
         }
 
         ES2Type es2Type = ES2TypeRegistry.Find(declared) ?? ES2TypeRegistry.Find(t);
@@ -94,28 +67,14 @@ public class ES2Writer : IDisposable
             return new JObject { { "type", es2Type.type.Name }, { "values", values } };
         }
 
-        Type element = ES2Format.ElementType(t);
-        if (element != null)
+        if (t.IsArray)
         {
             var array = new JArray();
-            foreach (object item in (IEnumerable)value)
-                array.Add(ToToken(element, item));
+            foreach (object item in (Array)value)
+                array.Add(ToToken(t.GetElementType(), item));
             return array;
         }
 
         throw new NotSupportedException("ES2: cannot write a " + t.FullName + ": the project has no ES2Type for it.");
-    }
-}
-
-internal static class ES2Format
-{
-    /// <summary>Element type of an array or a List&lt;T&gt;, else null.</summary>
-    internal static Type ElementType(Type t)
-    {
-        if (t.IsArray && t.GetArrayRank() == 1)
-            return t.GetElementType();
-        if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            return t.GetGenericArguments()[0];
-        return null;
     }
 }

@@ -8,23 +8,14 @@ namespace DigitalRubyShared
         Possible,
         Began,
         Executing,
-        Ended,
-        Failed
+        Ended
     }
 
     /// <summary>A touch on the screen, in pixels.</summary>
     public struct GestureTouch
     {
-        public GestureTouch(int id, float x, float y)
-        {
-            Id = id;
-            X = x;
-            Y = y;
-        }
-
-        public int Id { get; private set; }
-        public float X { get; private set; }
-        public float Y { get; private set; }
+        public float X { get; }
+        public float Y { get; }
     }
 
     public delegate void GestureRecognizerUpdated(GestureRecognizer gesture, ICollection<GestureTouch> touches);
@@ -61,8 +52,8 @@ namespace DigitalRubyShared
 
     public class ScaleGestureRecognizer : GestureRecognizer
     {
-        /// <summary>The scale change since the last update (1 = none); set it before Raise.</summary>
-        public float ScaleMultiplier { get; set; } = 1f;
+        /// <summary>The scale change since the last update (1 = none).</summary>
+        public float ScaleMultiplier { get; } = 1f;
     }
 
     public class TapGestureRecognizer : GestureRecognizer

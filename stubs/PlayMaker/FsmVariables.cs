@@ -9,13 +9,6 @@ namespace HutongGames.PlayMaker
     /// <summary>A named FSM variable. RawValue gets or sets its value as an object (converted to the variable's type).</summary>
     public abstract class NamedVariable
     {
-        protected NamedVariable(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; set; }
-
         public abstract object RawValue { get; set; }
 
         public override string ToString()
@@ -29,9 +22,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmInt : NamedVariable
     {
-        public FsmInt() : base("") { }
-        public FsmInt(string name) : base(name) { }
-
         public int Value { get; set; }
 
         public override object RawValue
@@ -43,9 +33,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmFloat : NamedVariable
     {
-        public FsmFloat() : base("") { }
-        public FsmFloat(string name) : base(name) { }
-
         public float Value { get; set; }
 
         public override object RawValue
@@ -57,9 +44,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmBool : NamedVariable
     {
-        public FsmBool() : base("") { }
-        public FsmBool(string name) : base(name) { }
-
         public bool Value { get; set; }
 
         public override object RawValue
@@ -84,9 +68,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmString : NamedVariable
     {
-        public FsmString() : base("") { }
-        public FsmString(string name) : base(name) { }
-
         private string _value = "";
 
         public string Value
@@ -104,9 +85,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmColor : NamedVariable
     {
-        public FsmColor() : base("") { }
-        public FsmColor(string name) : base(name) { }
-
         public Color Value { get; set; }
 
         /// <summary>Set: a Color, or an HTML colour string such as "#FF8000" or "red".</summary>
@@ -131,9 +109,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmGameObject : NamedVariable
     {
-        public FsmGameObject() : base("") { }
-        public FsmGameObject(string name) : base(name) { }
-
         public GameObject Value { get; set; }
 
         public override object RawValue
@@ -145,9 +120,6 @@ namespace HutongGames.PlayMaker
 
     public class FsmObject : NamedVariable
     {
-        public FsmObject() : base("") { }
-        public FsmObject(string name) : base(name) { }
-
         public UnityEngine.Object Value { get; set; }
 
         public override object RawValue
@@ -185,23 +157,23 @@ namespace HutongGames.PlayMaker
             return _variables.TryGetValue(name, out variable) ? variable : null;
         }
 
-        public FsmInt GetFsmInt(string name) { return Get(name, n => new FsmInt(n)); }
-        public FsmFloat GetFsmFloat(string name) { return Get(name, n => new FsmFloat(n)); }
-        public FsmBool GetFsmBool(string name) { return Get(name, n => new FsmBool(n)); }
-        public FsmString GetFsmString(string name) { return Get(name, n => new FsmString(n)); }
-        public FsmColor GetFsmColor(string name) { return Get(name, n => new FsmColor(n)); }
-        public FsmGameObject GetFsmGameObject(string name) { return Get(name, n => new FsmGameObject(n)); }
-        public FsmObject GetFsmObject(string name) { return Get(name, n => new FsmObject(n)); }
+        public FsmInt GetFsmInt(string name) { return Get<FsmInt>(name); }
+        public FsmFloat GetFsmFloat(string name) { return Get<FsmFloat>(name); }
+        public FsmBool GetFsmBool(string name) { return Get<FsmBool>(name); }
+        public FsmString GetFsmString(string name) { return Get<FsmString>(name); }
+        public FsmColor GetFsmColor(string name) { return Get<FsmColor>(name); }
+        public FsmGameObject GetFsmGameObject(string name) { return Get<FsmGameObject>(name); }
+        public FsmObject GetFsmObject(string name) { return Get<FsmObject>(name); }
 
-        public FsmInt FindFsmInt(string name) { return Get(name, n => new FsmInt(n)); }
+        public FsmInt FindFsmInt(string name) { return Get<FsmInt>(name); }
 
-        private T Get<T>(string name, Func<string, T> create) where T : NamedVariable
+        private T Get<T>(string name) where T : NamedVariable, new()
         {
             if (name == null) throw new ArgumentNullException(nameof(name));
             NamedVariable variable;
             if (!_variables.TryGetValue(name, out variable))
             {
-                variable = create(name);
+                variable = new T();
                 _variables.Add(name, variable);
             }
             T typed = variable as T;

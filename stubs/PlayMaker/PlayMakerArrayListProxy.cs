@@ -18,24 +18,19 @@ public class PlayMakerArrayListProxy : MonoBehaviour
 
     private void Awake()
     {
-        if (_arrayList == null) _arrayList = new ArrayList();
-        if (_arrayList.Count == 0 && preFillGameObjectList != null)
-        {
-            foreach (GameObject go in preFillGameObjectList) _arrayList.Add(go);
-        }
+        if (_arrayList.Count == 0) _arrayList.AddRange(preFillGameObjectList);
     }
 
     /// <summary>Adds a value at the end of the list. type names the value's type ("GameObject", "int"...).</summary>
     public void Add(object value, string type, bool silent = false)
     {
-        if (_arrayList == null) _arrayList = new ArrayList();
         _arrayList.Add(value);
     }
 
     /// <summary>Empties the list and its prefill list.</summary>
     public void cleanPrefilledLists()
     {
-        if (preFillGameObjectList != null) preFillGameObjectList.Clear();
-        if (_arrayList != null) _arrayList.Clear();
+        preFillGameObjectList.Clear();
+        _arrayList.Clear();
     }
 }

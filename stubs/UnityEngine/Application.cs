@@ -6,7 +6,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer, WindowsEditor, OSXPlayer, OSXEditor, LinuxPlayer, LinuxEditor, IPhonePlayer, Android, WebGLPlayer }
+    public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
     public enum SystemLanguage { English, French, German, Italian, Spanish, Unknown }
 
     public static class Application
@@ -47,7 +47,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Engine.Output.WriteLine(Text(message)); }
         public static void LogWarning(object message) { Engine.Output.WriteLine("Warning: " + Text(message)); }
         public static void LogError(object message) { Engine.Output.WriteLine("Error: " + Text(message)); }
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }

@@ -1,17 +1,14 @@
 // Stand-in for UnityEngine (Unity 2018): plain art and scene objects (Texture, Sprite, Mesh, Shader, Material,
-// Renderer, MeshRenderer, MeshFilter, ParticleSystem, AudioSource, AudioClip, AudioMixer, Rigidbody,
-// Canvas, RenderSettings). They keep their values; nothing is drawn or heard. Written from the project's callers;
-// not Unity's code.
+// Renderer, MeshRenderer, MeshFilter, ParticleSystem, AudioSource, AudioMixer, Rigidbody, Canvas, RenderSettings).
+// They keep their values; nothing is drawn or heard. Written from the project's callers; not Unity's code.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
     public class Mesh : Object { }
-    public class AudioClip : Object { }
 
     public class Shader : Object
     {
@@ -63,7 +60,6 @@ namespace UnityEngine
         public Material material
         {
             get { OwnCopies(); return sharedMaterial ?? (sharedMaterial = new Material((Shader)null) { name = name + " (Instance)" }); }
-            set { sharedMaterial = value; _ownCopies = true; }
         }
         public Material[] materials
         {
@@ -112,15 +108,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1f;
         bool _playing;
-        public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool isPlaying { get { return _playing; } }
         public void Play() { _playing = true; }
         public void Stop() { _playing = false; }
-        public void Pause() { _playing = false; }
     }
 
     public class Rigidbody : Component

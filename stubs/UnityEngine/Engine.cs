@@ -13,7 +13,6 @@ namespace UnityEngine
     /// <summary>The stand-in's player loop: builds nothing itself, runs frames over the scene's objects.</summary>
     public static class Engine
     {
-        static string _resourcesRoot;
         static readonly List<GameObject> _scene = new List<GameObject>();
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> _destroyQueue = new List<KeyValuePair<Object, double>>();
@@ -22,8 +21,7 @@ namespace UnityEngine
         public static TextWriter Output { get; set; } = Console.Out;
         public static string ResourcesRoot
         {
-            get { return _resourcesRoot ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
-            set { _resourcesRoot = value; }
+            get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
 
         internal static IEnumerable<GameObject> SceneObjects { get { return _scene.Where(g => !g.destroyed).ToList(); } }
@@ -136,10 +134,10 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Stops the owner's coroutines (only the one running routine when given).</summary>
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        /// <summary>Stops the owner's coroutines.</summary>
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var c in _coroutines) if (c.owner == owner && (routine == null || c.routine == routine)) c.done = true;
+            foreach (var c in _coroutines) if (c.owner == owner) c.done = true;
         }
 
         static bool Ready(Coroutine c)
@@ -186,13 +184,9 @@ namespace UnityEngine
     public static class Time
     {
         internal const float Step = 1f / 30f;
-        internal static double timeD, realtimeD, unscaledD;
+        internal static double timeD, realtimeD;
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; } = Step;
-        public static float unscaledDeltaTime { get { return Step; } }
-        public static float time { get { return (float)timeD; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
-        public static float realtimeSinceStartup { get { return (float)realtimeD; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance()
@@ -200,12 +194,11 @@ namespace UnityEngine
             frameCount++;
             deltaTime = Step * timeScale;
             timeD += deltaTime;
-            unscaledD += Step;
             realtimeD += Step;
         }
         internal static void Reset()
         {
-            timeD = realtimeD = unscaledD = 0;
+            timeD = realtimeD = 0;
             frameCount = 0;
             timeScale = 1f;
             deltaTime = Step;
@@ -228,12 +221,11 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int waitFrame;
         internal double resumeAt;
         internal bool done;
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
     }
 }

@@ -29,7 +29,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         #region Active state
         public bool activeSelf { get { return _activeSelf; } }
@@ -55,7 +54,7 @@ namespace UnityEngine
         {
             foreach (var mb in components.OfType<MonoBehaviour>().ToList())
             {
-                if (!activeInHierarchy) Engine.StopCoroutines(mb, null);
+                if (!activeInHierarchy) Engine.StopCoroutines(mb);
                 mb.RefreshState();
             }
         }
@@ -87,12 +86,6 @@ namespace UnityEngine
         {
             return Tree().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
-        }
         #endregion
 
         #region Find
@@ -105,12 +98,6 @@ namespace UnityEngine
                     .Select(g => g.transform.Find(parts[1])).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
             }
             return Engine.SceneObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.SceneObjects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
         #endregion
 
@@ -128,7 +115,7 @@ namespace UnityEngine
             foreach (var g in tree)
             {
                 g.destroyed = true;
-                foreach (var c in g.components) { c.destroyed = true; if (c is MonoBehaviour mb) Engine.StopCoroutines(mb, null); }
+                foreach (var c in g.components) { c.destroyed = true; if (c is MonoBehaviour mb) Engine.StopCoroutines(mb); }
             }
         }
     }
@@ -141,14 +128,9 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         internal override string GetName() { return go != null ? go.name : base.GetName(); }
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
-        public bool CompareTag(string tag) { return go.tag == tag; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
         internal override void DestroyNow(bool callbacks)
         {
@@ -157,7 +139,7 @@ namespace UnityEngine
             {
                 mb.destroying = true; mb.RefreshState();
                 if (mb.awoken) Engine.Call(mb, "OnDestroy");
-                Engine.StopCoroutines(mb, null);
+                Engine.StopCoroutines(mb);
             }
             go.components.Remove(this);
             destroyed = true;
@@ -201,7 +183,5 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
         internal virtual string GetName() { return _name; }
         internal virtual void SetName(string value) { _name = value ?? ""; }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return _id; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -46,7 +45,6 @@ namespace UnityEngine
         internal virtual Object CloneAsset() { return (Object)MemberwiseClone(); }
 
         // --- Find ---
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return Engine.SceneObjects.Where(go => go.activeInHierarchy)
@@ -57,9 +55,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, false, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, false, position, rotation); }
-        public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
 
         /// <summary>Copies a GameObject tree (or a component's tree, returning the copied component) into the scene,
         /// or makes a shallow copy of any other Object.</summary>
@@ -109,11 +105,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute() { height = 8; } public SpaceAttribute(float height) { this.height = height; } }
+    public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
     [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }

@@ -1,6 +1,6 @@
-// Stand-in for Unity's prefab and JSON serialization (Unity 2018): PrefabJson (not a Unity class) builds GameObject
-// trees from the project's prefab JSON format (see the shared contract); JsonUtility uses the same field rules.
-// Written from the project's callers and the shared contract; not Unity's code.
+// Stand-in for Unity's prefab serialization (Unity 2018): PrefabJson (not a Unity class) builds GameObject trees
+// from the project's prefab JSON format (see the shared contract). Written from the project's callers and the
+// shared contract; not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,15 +84,9 @@ namespace UnityEngine
 
         #region Fields
         /// <summary>Sets serialized fields from JSON (a public property of that name when no field has it); an unknown
-        /// name or a bad value prints a warning and is skipped. resolveRef resolves {"ref": path}; null = paths in the
-        /// target's own tree.</summary>
+        /// name or a bad value prints a warning and is skipped. resolveRef resolves {"ref": path}.</summary>
         public static void Apply(object target, JObject fields, Func<string, Object> resolveRef)
         {
-            if (resolveRef == null)
-            {
-                GameObject root = target is Component c ? c.transform.root.gameObject : target as GameObject;
-                resolveRef = path => root == null ? null : FindPath(root, path);
-            }
             Type type = target.GetType();
             foreach (JProperty prop in fields.Properties())
             {
@@ -225,38 +219,5 @@ namespace UnityEngine
         }
 
         static void Warn(string message) { Debug.LogWarning("PrefabJson: " + message); }
-    }
-
-    /// <summary>JSON of an object's serialized fields (as PrefabJson reads them; references as {"instanceID": n}).</summary>
-    public static class JsonUtility
-    {
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            PrefabJson.Apply(objectToOverwrite, JObject.Parse(json), path => null);
-        }
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            return obj == null ? "" : Fields(obj, 0).ToString(prettyPrint ? Formatting.Indented : Formatting.None);
-        }
-
-        static JToken ToToken(object value, int depth)
-        {
-            if (value == null) return JValue.CreateNull();
-            if (value is Object o) return new JObject { ["instanceID"] = o ? o.GetInstanceID() : 0 };
-            if (value is Enum) return new JValue(System.Convert.ToInt64(value));
-            if (value is string || value.GetType().IsPrimitive) return new JValue(value);
-            if (value is AnimationCurve curve) return new JObject { ["keys"] = new JArray(curve.keys.Select(k => new JArray(k.time, k.value))) };
-            if (value is IList list) return new JArray(list.Cast<object>().Select(item => ToToken(item, depth)));
-            return Fields(value, depth);
-        }
-
-        static JObject Fields(object value, int depth)
-        {
-            var result = new JObject();
-            if (depth < 10)
-                foreach (FieldInfo f in Serialized.Fields(value.GetType())) result[f.Name] = ToToken(f.GetValue(value), depth + 1);
-            return result;
-        }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine (Unity 2018): the serialization rules that Instantiate, PrefabJson and JsonUtility share
-// (which fields are serialized, deep copy of serialized data), and UnityEngine.Serialization.
+// Stand-in for UnityEngine (Unity 2018): the serialization rules that Instantiate and PrefabJson share (which fields
+// are serialized, deep copy of serialized data), and the UnityEngine.Serialization namespace.
 // Written from the project's callers and the shared contract; not Unity's code.
 using System;
 using System.Collections;
@@ -98,10 +98,8 @@ namespace UnityEngine
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
+    // The project imports this namespace but calls nothing from it.
+    internal static class NamespaceAnchor
     {
-        public string oldName { get; }
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
     }
 }

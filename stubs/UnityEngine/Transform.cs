@@ -16,12 +16,11 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         #region Hierarchy
-        public Transform parent { get { return _parent; } set { SetParent(value, true); } }
+        public Transform parent { get { return _parent; } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == _parent) return;
@@ -65,11 +64,8 @@ namespace UnityEngine
             get { return _parent == null ? m_LocalRotation : _parent.rotation * m_LocalRotation; }
             set { m_LocalRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 lossyScale { get { return _parent == null ? m_LocalScale : Vector3.Scale(_parent.lossyScale, m_LocalScale); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {

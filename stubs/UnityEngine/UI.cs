@@ -18,7 +18,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
         public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke() { foreach (var l in _listeners.ToList()) l(); }
     }
@@ -28,8 +27,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var l in _listeners.ToList()) l(arg0); }
     }
 }
@@ -40,10 +37,6 @@ namespace UnityEngine.EventSystems
     {
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
-    public class BaseEventData { }
-    public class PointerEventData : BaseEventData { }
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -62,7 +55,6 @@ namespace UnityEngine.UI
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
-    /// <summary>A control that a user's touch reaches only when it is active, enabled and interactable.</summary>
     public class Selectable : UIBehaviour
     {
         [SerializeField] bool m_Interactable = true;
@@ -72,22 +64,17 @@ namespace UnityEngine.UI
         public Image image
         {
             get { return m_TargetGraphic as Image ?? (Image)(m_TargetGraphic = GetComponent<Image>() ?? gameObject.AddComponent<Image>()); }
-            set { m_TargetGraphic = value; }
         }
-        public virtual bool IsInteractable() { return m_Interactable; }
-        protected bool CanBeTouched() { return IsActive() && IsInteractable(); }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-        /// <summary>A user's click: calls onClick when the button can be touched.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData) { if (CanBeTouched()) m_OnClick.Invoke(); }
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
@@ -98,7 +85,6 @@ namespace UnityEngine.UI
             get { return m_IsOn; }
             set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
         }
-        public virtual void OnPointerClick(PointerEventData eventData) { if (CanBeTouched()) isOn = !isOn; }
     }
 
     public class Slider : Selectable
@@ -140,19 +126,10 @@ namespace UnityEngine.UI
     public class Dropdown : Selectable
     {
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
-        [Serializable]
-        public class OptionData
-        {
-            [SerializeField] string m_Text;
-            public OptionData() { }
-            public OptionData(string text) { m_Text = text; }
-            public string text { get { return m_Text; } set { m_Text = value; } }
-        }
-        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
+        [SerializeField] List<string> m_Options = new List<string>();
         [SerializeField] int m_Value;
         public DropdownEvent onValueChanged = new DropdownEvent();
-        public List<OptionData> options { get { return m_Options; } set { m_Options = value; this.value = m_Value; } }
-        public void AddOptions(List<string> options) { m_Options.AddRange(options.Select(o => new OptionData(o))); }
+        public void AddOptions(List<string> options) { m_Options.AddRange(options); }
         /// <summary>Clamped to the options; a change calls the onValueChanged listeners.</summary>
         public int value
         {

@@ -58,7 +58,6 @@ namespace TaldeNix.GALMELIA.Controllers
         private bool _firstUpdate = true;
         private float _startLateralPosition;
         private int _lastLaps;
-        private int _playerRiderNumber;
 
         //Duels
         private PackageBehaviour _currentForwarder;
@@ -231,7 +230,6 @@ namespace TaldeNix.GALMELIA.Controllers
         public override void start()
         {
             //Les stats du rider ont été données par PackageBehaviour.setStats : on ne les reprend pas du package
-            _segment = null;
             updateSegment();
 
             targetSpeed = _segmentBehaviour.getMinSpeedBySegment();
@@ -442,11 +440,7 @@ namespace TaldeNix.GALMELIA.Controllers
             _myPackage.finishedRaceTime = _myPackage.finishedRaceTimeTemp;
             _myPackage.PitStopWanted = false;
             targetSpeed = BikesManager.EndRaceTargetSpeed;
-            _duelMode = DuelModes.start;
-            _duelOpponent = null;
-            _currentForwarder = null;
-            _currentBackwarder = null;
-            MustGetOutTheWay = false;
+            stopDuels();
 
             if (_myPackage.isPlayerPackage)
             {
@@ -571,6 +565,16 @@ namespace TaldeNix.GALMELIA.Controllers
             {
                 _duelMode = DuelModes.start;
             }
+        }
+
+        //Plus de duel : pas d'adversaire, de moto devant / derrière ni de drapeau bleu
+        private void stopDuels()
+        {
+            _duelMode = DuelModes.start;
+            _duelOpponent = null;
+            _currentForwarder = null;
+            _currentBackwarder = null;
+            MustGetOutTheWay = false;
         }
 
         private void checkDuelEnd()
@@ -861,13 +865,17 @@ namespace TaldeNix.GALMELIA.Controllers
 
             _aiPitStopCheckLap = _myPackage.laps;
 
-            bool wetWeather = RaceManager.CurrentWeatherState == RaceManager.WeatherState.Rainy || RaceManager.CurrentWeatherState == RaceManager.WeatherState.Storm;
             bool rainTires = _myPackage.tireChoice == wheelsController.TireTypes.Rain;
 
-            if (wetWeather != rainTires)
+            if (isWetWeather() != rainTires)
             {
                 _myPackage.checkPitStopForAIRider();
             }
+        }
+
+        private static bool isWetWeather()
+        {
+            return RaceManager.CurrentWeatherState == RaceManager.WeatherState.Rainy || RaceManager.CurrentWeatherState == RaceManager.WeatherState.Storm;
         }
 
         private bool wantToJoinPitLane()
@@ -904,11 +912,7 @@ namespace TaldeNix.GALMELIA.Controllers
             _myPackage.myBike.lateralForce = 0;
             targetLateralPos = 0;
 
-            _duelMode = DuelModes.start;
-            _duelOpponent = null;
-            _currentForwarder = null;
-            _currentBackwarder = null;
-            MustGetOutTheWay = false;
+            stopDuels();
 
             UIManager.standingsController.setPit(_myPackage, _myPackage.isPlayerPackage);
 
@@ -1160,14 +1164,11 @@ namespace TaldeNix.GALMELIA.Controllers
                 UIManager.SetEngineFailureBikeIcon(getPlayerRiderNumber());
                 RaceManager.PlayEngineFailureSound();
 
-                if (!BikesManager.BlackFlag)
+                showFailureCommentary(() =>
                 {
-                    RaceManager.StopCommentaryRoutine();
-                    RaceManager.StopCommentaryRoutineWithDelay();
                     UIManager.commentaryUIController.setEngineFailureCommentary(_name, true);
                     UIManager.ShowEngineFailureCommentary();
-                    RaceManager.StartCommentaryRoutineWithDelay();
-                }
+                });
             }
         }
 
@@ -1204,14 +1205,11 @@ namespace TaldeNix.GALMELIA.Controllers
                 UIManager.EnableRiderPitStopButton(getPlayerRiderNumber());
                 RaceManager.PlayPartFailureSound();
 
-                if (!BikesManager.BlackFlag)
+                showFailureCommentary(() =>
                 {
-                    RaceManager.StopCommentaryRoutine();
-                    RaceManager.StopCommentaryRoutineWithDelay();
                     UIManager.commentaryUIController.setPartFailureCommentary(_name, true);
                     UIManager.ShowPartFailureCommentary();
-                    RaceManager.StartCommentaryRoutineWithDelay();
-                }
+                });
             }
             else
             {
@@ -1235,24 +1233,19 @@ namespace TaldeNix.GALMELIA.Controllers
                 UIManager.EnableRiderPitStopButton(getPlayerRiderNumber());
                 RaceManager.PlayTireFailureSound();
 
-                if (!BikesManager.BlackFlag)
+                showFailureCommentary(() =>
                 {
-                    RaceManager.StopCommentaryRoutine();
-                    RaceManager.StopCommentaryRoutineWithDelay();
                     UIManager.commentaryUIController.setFlatTireCommentary(_name, true);
                     UIManager.ShowFlatTireCommentary();
-                    RaceManager.StartCommentaryRoutineWithDelay();
-                }
+                });
             }
             else
             {
                 //Le rider IA va au stand changer son pneu, pour un pneu adapté à la météo
-                bool wetWeather = RaceManager.CurrentWeatherState == RaceManager.WeatherState.Rainy || RaceManager.CurrentWeatherState == RaceManager.WeatherState.Storm;
-
                 _myPackage.PitStopWanted = true;
                 _myPackage.WantNewTire = true;
 
-                if (wetWeather)
+                if (isWetWeather())
                 {
                     _myPackage.PitStopTireChoice = wheelsController.TireTypes.Rain;
                 }
@@ -1265,6 +1258,20 @@ namespace TaldeNix.GALMELIA.Controllers
                     _myPackage.PitStopTireChoice = _myPackage.tireChoice;
                 }
             }
+        }
+
+        //Commentaire de la panne d'un rider du joueur (pas pendant le drapeau noir)
+        private static void showFailureCommentary(System.Action pShowCommentary)
+        {
+            if (BikesManager.BlackFlag)
+            {
+                return;
+            }
+
+            RaceManager.StopCommentaryRoutine();
+            RaceManager.StopCommentaryRoutineWithDelay();
+            pShowCommentary();
+            RaceManager.StartCommentaryRoutineWithDelay();
         }
 
         #endregion
@@ -1288,12 +1295,7 @@ namespace TaldeNix.GALMELIA.Controllers
         //Rider 1 ou rider 2 de l'équipe du joueur
         private int getPlayerRiderNumber()
         {
-            if (_playerRiderNumber == 0)
-            {
-                _playerRiderNumber = PlayerManager.getPlayerMoto1() == _myPackage ? 1 : 2;
-            }
-
-            return _playerRiderNumber;
+            return PlayerManager.getPlayerMoto1() == _myPackage ? 1 : 2;
         }
 
         #endregion

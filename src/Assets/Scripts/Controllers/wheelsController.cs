@@ -15,25 +15,19 @@ namespace TaldeNix.GALMELIA.Controllers
             Rain
         }
 
-        //Usure du pneu : 0 = pneu neuf, 1 = la distance maximale du pneu a été parcourue (pneu complètement usé)
-        private float _tireLifetime = 0f;
-
         public wheelsController(PackageBehaviour pPackageBehaviour) : base(pPackageBehaviour)
         {
         }
 
         #region public getter
 
-        public float tireLifetime
-        {
-            get { return _tireLifetime; }
-            set { _tireLifetime = value < 0 ? 0 : value; }
-        }
+        //Usure du pneu : 0 = pneu neuf, 1 = la distance maximale du pneu a été parcourue (pneu complètement usé)
+        public float tireLifetime { get; set; }
 
         //Bonus courant du pneu en pourcentage, selon son type et son usure
         public float currentWheelsStat
         {
-            get { return getWheelsStat(_myPackage.tireChoice, _tireLifetime); }
+            get { return getWheelsStat(_myPackage.tireChoice, tireLifetime); }
         }
 
         //Modificateur des stats de la moto donné par les pneus : bonus du pneu et perte d'adhérence selon l'eau sur la piste
@@ -46,7 +40,6 @@ namespace TaldeNix.GALMELIA.Controllers
 
         public override void start()
         {
-            _tireLifetime = 0f;
         }
 
         public override void update()
@@ -69,7 +62,7 @@ namespace TaldeNix.GALMELIA.Controllers
             float traveledDistance = _myPackage.myBike.baseSpeed * RaceManager.raceDeltaTime();
             float lifetimeModificator = _myPackage.wheelLifetimeModificator * _myPackage.weatherLifetimeModificator * (_myPackage.PowerUpLifetimeModificator / 100f);
 
-            _tireLifetime += traveledDistance / tireMaxDistance * lifetimeModificator;
+            tireLifetime += traveledDistance / tireMaxDistance * lifetimeModificator;
         }
 
         private void updateViews()
@@ -77,7 +70,7 @@ namespace TaldeNix.GALMELIA.Controllers
             if (_myPackage.isPlayerPackage)
             {
                 int riderNumber = PlayerManager.getPlayerMoto1() == _myPackage ? 1 : 2;
-                UIManager.bikeUIController.setTiresLifetime(1 - Mathf.Clamp01(_tireLifetime), riderNumber);
+                UIManager.bikeUIController.setTiresLifetime(1 - Mathf.Clamp01(tireLifetime), riderNumber);
             }
 
             if (_myPackage == UIManager.motoChosen)
