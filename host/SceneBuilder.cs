@@ -307,7 +307,7 @@ namespace GalmeliaHost
             }
             if (obj["node"] != null)
             {
-                GameObject go = PrefabJson.Build((JObject)obj["node"], false);
+                GameObject go = PrefabJson.Build((JObject)obj["node"], false, ResolveRef);
                 go.transform.SetParent(parent, false);
                 return typeof(Component).IsAssignableFrom(f.FieldType) ? (object)go.GetComponent(f.FieldType) : go;
             }

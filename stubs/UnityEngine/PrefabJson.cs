@@ -31,12 +31,14 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Builds a GameObject tree from a node; unless asAsset, it then enters the scene (Awake, OnEnable).</summary>
-        public static GameObject Build(JObject node, bool asAsset)
+        /// <summary>Builds a GameObject tree from a node; unless asAsset, it then enters the scene (Awake, OnEnable).
+        /// A {"ref"} path that is not in the tree goes to sceneRef when one is given (the scene's objects).</summary>
+        public static GameObject Build(JObject node, bool asAsset, Func<string, Object> sceneRef = null)
         {
             var pending = new List<KeyValuePair<Component, JObject>>();
             GameObject root = BuildNode(node, pending);
-            Func<string, Object> resolve = path => FindPath(root, path);
+            Func<string, Object> resolve = path => sceneRef != null && !string.IsNullOrEmpty(path) && root.transform.Find(path) == null
+                ? sceneRef(path) : FindPath(root, path);
             foreach (var p in pending) Apply(p.Key, p.Value, resolve);
             if (!asAsset) Engine.EnterScene(root);
             return root;
