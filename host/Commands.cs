@@ -216,7 +216,7 @@ namespace GalmeliaHost
         static void Collect(object owner, string prefix, int depth, HashSet<TextMeshProUGUI> seen, List<string> lines)
         {
             if (owner == null || depth > 3) return;
-            foreach (FieldInfo f in SceneBuilder.SerializedFields(owner.GetType()))
+            foreach (FieldInfo f in PrefabJson.SerializedFields(owner.GetType()))
             {
                 object v = f.GetValue(owner);
                 if (v is TextMeshProUGUI t && t != null)

@@ -188,20 +188,11 @@ namespace GalmeliaHost
             throw new ArgumentException("No type " + name);
         }
 
-        /// <summary>The serialized fields of a type and its bases, as Unity's inspector holds them.</summary>
-        public static IEnumerable<FieldInfo> SerializedFields(Type type)
-        {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
-                        yield return f;
-        }
-
         /// <summary>Fills the serialized fields that a scene would fill: managers, blank UI objects and plain classes.</summary>
         static void Wire(object target, int depth)
         {
             var owner = target as Component;
-            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            foreach (FieldInfo f in PrefabJson.SerializedFields(target.GetType()))
             {
                 object value = f.GetValue(target);
                 if (value != null && !(value is Object o && o == null)) { if (IsPlainClass(f.FieldType) && depth < 4) Wire(value, depth + 1); continue; }
@@ -276,7 +267,7 @@ namespace GalmeliaHost
             var plain = new JObject();
             foreach (JProperty p in fields.Properties())
             {
-                FieldInfo f = SerializedFields(target.GetType()).FirstOrDefault(x => x.Name == p.Name);
+                FieldInfo f = PrefabJson.SerializedFields(target.GetType()).FirstOrDefault(x => x.Name == p.Name);
                 object special = f == null ? null : Special(f, p.Value, parent);
                 if (special != null) f.SetValue(target, special);
                 else if (f != null && IsPlainClass(f.FieldType) && p.Value is JObject inner && f.GetValue(target) != null)

@@ -187,6 +187,9 @@ namespace UnityEngine
         }
         #endregion
 
+        /// <summary>The fields that Unity serializes for a type (the ones prefabs, settings and Instantiate set).</summary>
+        public static FieldInfo[] SerializedFields(Type type) { return Serialized.Fields(type); }
+
         /// <summary>A type by full name, else by short class name, across the loaded assemblies (and those they reference).</summary>
         public static Type FindType(string name)
         {
