@@ -90,8 +90,7 @@ namespace GalmeliaHost
 
         static Type FindType(string name)
         {
-            return typeof(TrackData).Assembly.GetTypes().FirstOrDefault(t => t.Name == name || t.FullName == name)
-                ?? throw new ArgumentException("No type " + name);
+            return PrefabJson.FindType(name) ?? throw new ArgumentException("No type " + name);
         }
 
         static object Convert(string arg, Type type)

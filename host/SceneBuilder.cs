@@ -175,17 +175,7 @@ namespace GalmeliaHost
 
         static Type FindType(string name)
         {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name);
-                if (t != null) return t;
-            }
-            foreach (Assembly a in new[] { typeof(TrackData).Assembly, typeof(GameObject).Assembly })
-            {
-                Type t = a.GetTypes().FirstOrDefault(x => x.Name == name);
-                if (t != null) return t;
-            }
-            throw new ArgumentException("No type " + name);
+            return PrefabJson.FindType(name) ?? throw new ArgumentException("No type " + name);
         }
 
         /// <summary>Fills the serialized fields that a scene would fill: managers, blank UI objects and plain classes.</summary>
