@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using HutongGames.PlayMaker;
+using TaldeNix.GALMELIA.Behaviours.Managers;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -72,13 +73,13 @@ namespace GalmeliaHost
         {
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
-            if (typeName == "ShopManager" && methodName.StartsWith("BuyMoneyPack") && !AppStore.Purchase(methodName.Substring(3)))
+            Component component = SceneBuilder.Find(typeName);
+            Type type = component != null ? component.GetType() : FindType(typeName);
+            if (typeof(ShopManager).IsAssignableFrom(type) && methodName.StartsWith("BuyMoneyPack") && !AppStore.Purchase(methodName.Substring(3)))
             {
                 Out.WriteLine("Nothing credited: the store did not take a payment.");
                 return;
             }
-            Component component = SceneBuilder.Find(typeName);
-            Type type = component != null ? component.GetType() : FindType(typeName);
             MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             if (method == null) throw new MissingMethodException(typeName, methodName + " with " + args.Length + " argument(s)");

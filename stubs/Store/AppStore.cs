@@ -1,4 +1,8 @@
 // Stand-in for the app store (in-app purchases) that pays for the shop's money packs. Written for the host and tests; no store SDK's code.
+using System.Runtime.CompilerServices;
+
+// Only the tests may make the store paid: the host's commands reach public members only.
+[assembly: InternalsVisibleTo("Galmelia.Tests")]
 
 /// <summary>
 /// The app store. No payment can be made here, so every purchase is unpaid; only a test's own call to
@@ -8,7 +12,7 @@ public static class AppStore
 {
     public static bool Paid { get; private set; }
 
-    public static void SetPaidForTest(bool paid)
+    internal static void SetPaidForTest(bool paid)
     {
         Paid = paid;
     }

@@ -129,6 +129,10 @@ namespace Galmelia.Tests
             string unpaid = Play.Run("call ShopManager.BuyMoneyPack1 500000", "get CurrentBalanceInt");
             Assert.Contains("Nothing credited", unpaid);
             Assert.Contains("CurrentBalanceInt = 3000000", unpaid);
+            string passed = Play.Run("call TaldeNix.GALMELIA.Behaviours.Managers.ShopManager.BuyMoneyPack2 70000",
+                "call AppStore.SetPaidForTest true", "call ShopManager.BuyMoneyPack3 90000", "get CurrentBalanceInt");
+            Assert.DoesNotContain(" paid", passed);
+            Assert.Contains("CurrentBalanceInt = 3000000", passed);
             AppStore.SetPaidForTest(true);
             try
             {
