@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using DigitalRubyShared;
 using HutongGames.PlayMaker;
 using TaldeNix.GALMELIA.Behaviours.Managers;
 using TMPro;
@@ -115,7 +116,7 @@ namespace GalmeliaHost
 
         #region click
 
-        /// <summary>click Type.field[.field] [value]: press that Button, switch on that Toggle, move that Slider or Dropdown.</summary>
+        /// <summary>click Type.field[.field] [value]: press that Button, switch on that Toggle, move that Slider or Dropdown, tap that tap gesture.</summary>
         static void Click(string path, string value)
         {
             object control = Resolve(path);
@@ -130,7 +131,8 @@ namespace GalmeliaHost
                 case Toggle t: t.isOn = value == null || bool.Parse(value); break;
                 case Slider s: s.value = float.Parse(value, Inv); break;
                 case Dropdown d: d.value = int.Parse(value, Inv); break;
-                default: throw new ArgumentException(path + " is no button, toggle, slider or dropdown");
+                case TapGestureRecognizer tap: tap.Raise(GestureRecognizerState.Ended); break;
+                default: throw new ArgumentException(path + " is no button, toggle, slider, dropdown or tap gesture");
             }
         }
 

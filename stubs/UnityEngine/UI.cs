@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems (Unity 2018): UnityEvent, the UI
+// Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems (Unity 2018): UnityEvent (with its
+// persistent calls), the UI
 // controls (Graphic, Image, Selectable, Button, Toggle, Slider, Dropdown, Scrollbar) keeping their values and calling
 // their listeners. Written from the project's callers; not Unity's code.
 using System;
@@ -12,14 +13,30 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    /// <summary>Runtime listeners only (they are not serialized, so a copied control starts without them).</summary>
+    /// <summary>The inspector's persistent calls, then the runtime listeners (not serialized, so a copied control
+    /// starts without them).</summary>
     [Serializable]
     public class UnityEvent
     {
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] readonly List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { _listeners.Add(call); }
         public void RemoveAllListeners() { _listeners.Clear(); }
-        public void Invoke() { foreach (var l in _listeners.ToList()) l(); }
+        public void Invoke()
+        {
+            foreach (var c in m_PersistentCalls) c.Invoke();
+            foreach (var l in _listeners.ToList()) l();
+        }
+    }
+
+    /// <summary>A call set in the inspector: the target's public method of that name, with one int argument.</summary>
+    [Serializable]
+    public class PersistentCall
+    {
+        [SerializeField] Object m_Target;
+        [SerializeField] string m_MethodName;
+        [SerializeField] int m_IntArgument;
+        internal void Invoke() { m_Target.GetType().GetMethod(m_MethodName, new[] { typeof(int) }).Invoke(m_Target, new object[] { m_IntArgument }); }
     }
 
     [Serializable]

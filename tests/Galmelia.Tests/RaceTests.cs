@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using DigitalRubyShared;
+using System.Text.RegularExpressions;
 using GalmeliaHost;
 using TaldeNix.GALMELIA.Behaviours;
 using TaldeNix.GALMELIA.Behaviours.GlobalManagers;
@@ -153,11 +153,16 @@ namespace Galmelia.Tests
             Assert.Contains("not interactable", R(Pit + "_pitStopPlayer1Btn"));
             R("call RaceManager.TriggerUserRiderFlatTire false", "call RaceManager.TriggerUserRiderFlatTire true");
             Assert.Contains("ShowRider1PitStop", R(Pit + "_pitStopPlayer1Btn"));
-            var tires = ((GameObject)Get(Get(SceneBuilder.Find("UIManager"), "_pitStopUIController"), "_rider1TiresContent")).GetComponent<PxlrScrollTool>();
+            Assert.Contains("not interactable", R(Pit + "_rider1SelectBtn"));
+            object pit = Get(SceneBuilder.Find("UIManager"), "_pitStopUIController");
+            var tires = ((GameObject)Get(pit, "_rider1TiresContent")).GetComponent<PxlrScrollTool>();
             R(Pit + "_rider1RightArrow", Pit + "_rider1RightArrow", Pit + "_rider1LeftArrow");
             Assert.False(tires.CheckIfMinIndex() || tires.CheckIfMaxIndex());
-            R("call UIManager.SelectSoftTire 1", Pit + "_rider1SelectBtn");
-            R(Pit + "_pitStopPlayer2Btn", "call UIManager.SelectHardTire 2", Pit + "_rider2SelectBtn", Pit + "_rider2CancelBtn", Speed + "_speedBtn", Speed + "_speedBtn");
+            R(Pit + "_rider1SelectBtn");
+            R(Pit + "_pitStopPlayer2Btn", Pit + "_rider2RightArrow", Pit + "_rider2RightArrow", Pit + "_rider2RightArrow");
+            Assert.Equal(wheelsController.TireTypes.Hard, Get(pit, "_rider2TireSelected"));
+            R(Pit + "_rider2SelectBtn", Pit + "_rider2CancelBtn", Speed + "_speedBtn", Speed + "_speedBtn");
+            Assert.Equal(wheelsController.TireTypes.None, Get(pit, "_rider2TireSelected"));
             Assert.True(Moto1.PitStopWanted && !Moto2.PitStopWanted && !Moto2.WantNewTire);
             Until(() => Moto1.inPit);
             Assert.Contains("/Gap = PIT", R("texts Gap"));
@@ -248,8 +253,7 @@ namespace Galmelia.Tests
             Transform camera = SceneBuilder.Find<RaceCameraBehaviour>().transform;
             R("call RaceManager.selectPlayerRider2", "frames 1");
             Assert.Equal(Moto2.transform.position, camera.position);
-            FingersScript.Instance.Gestures.OfType<TapGestureRecognizer>().Last(g => g.NumberOfTapsRequired == 2).Raise(GestureRecognizerState.Ended);
-            R("frames 50");
+            R("click RaceCameraBehaviour._doubleTapGesture", "frames 50");
             Assert.True(RaceCameraBehaviour.TopDownView && RaceManager.TopDownCameraGO.transform.position == camera.position);
             Assert.All(BikesManager.motos, m => Assert.True(m.pellet.activeSelf && !m.motoMeshRenderer.enabled));
             R("call RaceCameraBehaviour.ResumeNormalView", "frames 15");
@@ -264,10 +268,17 @@ namespace Galmelia.Tests
             Go();
             List<RiderData> riders = Grid.ToList();
             PackageBehaviour[] motos = BikesManager.motos;
-            Assert.Contains("FSM raceManagementFSM: LoadManagerScene", Until(() => SceneBuilder.CurrentScene == "Main", 500));
-            Assert.True(GameGmanager.raceController.raceFinished);
-            Assert.All(riders, r => Assert.True(r.NumberOfLapsFinished == 1 && !r.HasCrashed && r.raceTime > 60));
-            Assert.Equal(motos.OrderBy(m => m.myRider.FinishedPosition).Select(m => m.myRider.getName()), riders.OrderBy(r => r.raceTime).Select(r => r.Information.Name));
+            PackageBehaviour lapped = motos.Last(m => !m.isPlayerPackage);
+            lapped.HaveBeenBlueFlaged = true;
+            lapped.SabotageModificator = 0.75f;
+            string shown = Until(() => SceneBuilder.CurrentScene == "Main", 500);
+            Assert.Contains("FSM raceManagementFSM: LoadManagerScene", shown);
+            Assert.Single(Regex.Matches(shown, "ShowRaceWinCommentary"));
+            Assert.True(GameGmanager.raceController.raceFinished && !lapped.myRider.finished);
+            RiderData lappedRider = riders.Single(r => r.Information.Name == lapped.myRider.getName());
+            Assert.True(lappedRider.NumberOfLapsFinished == 0 && lappedRider.raceTime > 99000);
+            Assert.All(riders.Where(r => r != lappedRider), r => Assert.True(r.NumberOfLapsFinished == 1 && !r.HasCrashed && r.raceTime > 60));
+            Assert.Equal(motos.Where(m => m.myRider.finished).OrderBy(m => m.myRider.FinishedPosition).Select(m => m.myRider.getName()), riders.OrderBy(r => r.raceTime).Take(motos.Length - 1).Select(r => r.Information.Name));
             Assert.Equal(RaceManager.WinnerRider, motos.First(m => m.myRider.FinishedPosition == 1));
         }
 

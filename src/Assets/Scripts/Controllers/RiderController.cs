@@ -238,6 +238,7 @@ namespace TaldeNix.GALMELIA.Controllers
             _lastLaps = _myPackage.laps;
 
             //Nouvelle course : aucune moto n'est encore arrivée
+            GameGmanager.raceController.raceFinished = false;
             GameGmanager.raceController.FirstMotoHasArrived = false;
             GameGmanager.raceController.FirstMotoArrived = null;
         }
@@ -416,8 +417,8 @@ namespace TaldeNix.GALMELIA.Controllers
                 UIManager.updatePastLapTimeView(getPlayerRiderNumber());
             }
 
-            //La course est finie après le dernier tour, ou dès que la moto passe la ligne derrière le vainqueur
-            if (!_finished && (_myPackage.laps >= RaceManager.CurrentTrackNumberOfLaps || GameGmanager.raceController.FirstMotoHasArrived))
+            //La course est finie après le dernier tour, ou dès que la moto passe la ligne derrière le vainqueur (pas après les résultats)
+            if (!_finished && !GameGmanager.raceController.raceFinished && (_myPackage.laps >= RaceManager.CurrentTrackNumberOfLaps || GameGmanager.raceController.FirstMotoHasArrived))
             {
                 finishRace();
             }
@@ -928,13 +929,6 @@ namespace TaldeNix.GALMELIA.Controllers
             AheadPitBoxChosen = false;
 
             CurvySplineSegment boxSegment = findPitBoxSegment();
-
-            if (boxSegment == null)
-            {
-                _pitBoxDone = true;
-                return;
-            }
-
             TeamData team = GameGmanager.globalTeamsController.GetRiderDataByName(_name).team;
 
             if (!team.aheadPitBoxTaken)
@@ -946,7 +940,7 @@ namespace TaldeNix.GALMELIA.Controllers
             else
             {
                 CurvySplineSegment previousSegment = boxSegment.PreviousControlPoint;
-                _pitBoxStopDistance = previousSegment != null ? previousSegment.Distance + previousSegment.LocalFToDistance(RaceManager.BehindLocalFValueInPitBox) : boxSegment.Distance;
+                _pitBoxStopDistance = previousSegment.Distance + previousSegment.LocalFToDistance(RaceManager.BehindLocalFValueInPitBox);
             }
         }
 
@@ -956,41 +950,19 @@ namespace TaldeNix.GALMELIA.Controllers
 
             if (!_myPackage.isPlayerPackage)
             {
-                int numberOfAIPitStopBoxes = SegmentBehaviour.PitStopFeature.PlayerPitStopBox - SegmentBehaviour.PitStopFeature.PitStopBox1;
                 int teamID = GameGmanager.globalTeamsController.GetRiderDataByName(_name).team.Information.TeamID;
-                teamPitStopBox = SegmentBehaviour.PitStopFeature.PitStopBox1 + (Mathf.Max(1, teamID) - 1) % numberOfAIPitStopBoxes;
+                teamPitStopBox = SegmentBehaviour.PitStopFeature.PitStopBox1 + (teamID - 1);
             }
-
-            CurvySplineSegment anyPitStopBox = null;
 
             foreach (CurvySplineSegment pitSegment in RaceManager.PitStopSpline.Segments)
             {
-                SegmentBehaviour pitSegmentBehaviour = pitSegment.GetComponent<SegmentBehaviour>();
-
-                if (pitSegmentBehaviour == null)
-                {
-                    continue;
-                }
-
-                if (pitSegmentBehaviour.PitStopSetting == teamPitStopBox)
+                if (pitSegment.GetComponent<SegmentBehaviour>().PitStopSetting == teamPitStopBox)
                 {
                     return pitSegment;
                 }
-
-                if (anyPitStopBox == null && pitSegmentBehaviour.PitStopSetting >= SegmentBehaviour.PitStopFeature.PitStopBox1 && pitSegmentBehaviour.PitStopSetting <= SegmentBehaviour.PitStopFeature.PlayerPitStopBox)
-                {
-                    anyPitStopBox = pitSegment;
-                }
             }
 
-            //Pas de box pour cette équipe sur la piste : on prend un autre box, sinon le milieu de la pit lane
-            if (anyPitStopBox != null)
-            {
-                return anyPitStopBox;
-            }
-
-            int segmentsCount = RaceManager.PitStopSpline.Segments.Count;
-            return segmentsCount > 0 ? RaceManager.PitStopSpline.Segments[segmentsCount / 2] : null;
+            return null;
         }
 
         private void rideInPitLane()

@@ -51,10 +51,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.UIControllers {
 
         public void setWaterFillAmountValue (float pFillAmount) {
             _waterFillAmount = Mathf.Clamp01 (pFillAmount);
-
-            if (_waterFiller != null) {
-                _waterFiller.fillAmount = _waterFillAmount;
-            }
+            _waterFiller.fillAmount = _waterFillAmount;
         }
 
         public void IncreaseWaterFillerFillAmountValue (float pValue) {
@@ -78,10 +75,6 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.UIControllers {
 
         #region PRIVATE_METHODS
         private void setForecastSprite (Image pForecastImage, RaceManager.WeatherState pWeatherState) {
-            if (pForecastImage == null) {
-                return;
-            }
-
             switch (pWeatherState) {
                 case RaceManager.WeatherState.Clear:
                     pForecastImage.sprite = _clearSprite;
