@@ -204,6 +204,17 @@ namespace Galmelia.Tests
         }
 
         [Fact]
+        public void Race2GridShowsTheQualifyingTimeOfThoseBelowTheTopNine()
+        {
+            Weekend(fp: 96, race: 96); // pole in qualifying, then last in race 1
+            Qualifying();
+            Play.Run(Grid, Sim + "SimuleRace false -50", Main + "ChangeCurrentRaceBool", "call MainSceneGlobalSmanager.displayRaceResults", Main + "ResetAIStartTiresAlreadyChosenBool", Grid);
+            RiderData player = Riders.Single(r => r.team.isPlayerTeam);
+            Assert.Equal(player.Information.Name, Shown("_riderNameText.9"));
+            Assert.Equal(GlobalManager.formatSecondeToRaceTime(player.BestQualifyingTime), Shown("_riderTimeText.9"));
+        }
+
+        [Fact]
         public void SimulatedRaceGivesEveryRiderATimeAndAFewCrashes()
         {
             Weekend();

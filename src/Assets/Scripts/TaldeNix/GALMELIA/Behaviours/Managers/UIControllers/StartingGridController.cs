@@ -89,7 +89,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.UIControllers {
 				GameObject riderGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.RidersArrayList[rider.Information.RiderID - 1];
 
 				riderNameText[i].text = rider.Information.Name;
-				riderTimeText[i].text = GlobalManager.formatSecondeToRaceTime(getGridTime(rider));
+				riderTimeText[i].text = GlobalManager.formatSecondeToRaceTime(getGridTime(rider, i));
 				riderFlag[i].sprite = riderGO.GetComponent<CrewGraphics.RiderGraphics>().Flag;
 				riderTeamColor[i].color = rider.team.Information.color;
 				riderPortrait[i].sprite = riderGO.GetComponent<CrewGraphics.RiderGraphics>().Portrait;
@@ -167,8 +167,8 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.UIControllers {
 		}
 
 		// Le temps qui a donné la place sur la grille : temps de course de la course 1 pour le haut de la grille de la course 2, sinon temps de qualif
-		private float getGridTime(RiderData rider) {
-			if (!MainSceneGlobalSmanager.playerTeamData.SeasonProgression.CurrentRaceIsRace1 && rider.OrderInStartingGrid < NUMBER_OF_RIDERS_FROM_RACE1) {
+		private float getGridTime(RiderData rider, int row) {
+			if (!MainSceneGlobalSmanager.playerTeamData.SeasonProgression.CurrentRaceIsRace1 && row < NUMBER_OF_RIDERS_FROM_RACE1) {
 				return rider.raceTime;
 			}
 			return rider.BestQualifyingTime;
