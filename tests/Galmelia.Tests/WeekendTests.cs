@@ -152,6 +152,9 @@ namespace Galmelia.Tests
             Assert.Equal(grid.Take(12).OrderBy(r => r.BestQualifyingTime), grid.Take(12));
             Assert.Equal(grid.Skip(12).OrderBy(r => r.BestQualifyingTime), grid.Skip(12));
             Assert.Contains("SuperpoleCombinedResultsModule1/Data/RiderValue = " + grid[0].Information.Name, Play.Run("texts Combined"));
+            string again = Play.Run(Sim + "displaySuperpole1Results", Sim + "displaySuperpole2Results", Sim + "displaySuperpoleCombinedResults", "texts PositionValue");
+            foreach (var menu in new[] { ("/Superpole1Results", 15), ("/Superpole2Results", 12), ("/SuperpoleCombinedResults", 25) }) // one row per place, in order
+                Assert.Equal(Enumerable.Range(1, menu.Item2).Select(n => n.ToString()), again.Split('\n').Where(l => l.Contains(menu.Item1)).Select(l => l.Split(" = ")[1].Trim()));
         }
 
         [Fact]

@@ -733,7 +733,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
                 try
                 {
-                    resultsModule = superpole1ResultsModuleList[pPos - 1];
+                    resultsModule = superpole1ResultsModuleList[pPos - 3];
                 }
                 catch (ArgumentOutOfRangeException e)
                 {
@@ -806,7 +806,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
                 try
                 {
-                    resultsModule = superpole2ResultsModuleList[pPos - 1];
+                    resultsModule = superpole2ResultsModuleList[pPos - 2];
                 }
                 catch (ArgumentOutOfRangeException e)
                 {
@@ -873,7 +873,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
                 try
                 {
-                    resultsModule = superpoleCombinedResultsModuleList[pPos - 1];
+                    resultsModule = superpoleCombinedResultsModuleList[pPos - 2];
                 }
                 catch (ArgumentOutOfRangeException e)
                 {
