@@ -78,14 +78,25 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
+        [SerializeField] ToggleGroup m_Group = null;
         public ToggleEvent onValueChanged = new ToggleEvent();
-        /// <summary>Setting a new value calls the onValueChanged listeners.</summary>
+        /// <summary>Setting a new value calls the onValueChanged listeners; switched on, it switches off the others of its group.</summary>
         public bool isOn
         {
             get { return m_IsOn; }
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+            set
+            {
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                if (value && m_Group != null)
+                    foreach (Toggle t in FindObjectsOfType<Toggle>()) if (t != this && t.m_Group == m_Group) t.isOn = false;
+                onValueChanged.Invoke(value);
+            }
         }
     }
+
+    /// <summary>The toggles whose group it is: one of them switched on switches the others off.</summary>
+    public class ToggleGroup : UIBehaviour { }
 
     public class Slider : Selectable
     {

@@ -67,6 +67,8 @@ namespace Galmelia.Tests
             Assert.Contains("CurrentlySelectedRiderGO = " + shown["_rider3Name"], Play.Run("get CurrentlySelectedRiderGO"));
             Assert.True(model == null);
             Assert.Single(RiderRoot.Cast<Transform>());
+            Play.Run("click RosterManager._rider2Toggle", "click RosterManager._rider3Toggle"); // toggle 2 switched toggle 3 off
+            Assert.Contains("CurrentlySelectedRiderGO = " + shown["_rider3Name"], Play.Run("get CurrentlySelectedRiderGO"));
         }
 
         [Fact]
@@ -128,7 +130,8 @@ namespace Galmelia.Tests
         public void CrewChiefsAreBrowsedHiredFiredAndWarnedLikeRiders()
         {
             Play.Start();
-            int n = Count(Play.Run(R + "InitCrewChiefsRoster true", "click RosterManager._crewChief2Toggle"), "ShowToggleCrewChief");
+            int n = Count(Play.Run(R + "InitCrewChiefsRoster true", "click RosterManager._crewChief2Toggle", "click RosterManager._crewChief3Toggle",
+                "click RosterManager._crewChief2Toggle"), "ShowToggleCrewChief");
             var shown = Shown("_crewChiefRosterController");
             CrewChiefData chief = Selected<CrewChiefData>("CurrentlySelectedCrewChiefGO");
             Assert.Equal(shown["_crewChief2Name"], chief.Information.Name);
