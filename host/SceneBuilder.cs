@@ -206,7 +206,7 @@ namespace GalmeliaHost
             {
                 Component manager = SceneComponents.FirstOrDefault(c => type.IsInstanceOfType(c));
                 if (manager != null) return manager;
-                if (type.IsAbstract) return null;
+                if (type.IsAbstract || type == typeof(Data.PartData)) return null; // a part slot is empty until a part is ordered
                 var go = new GameObject(name);
                 go.transform.SetParent(parent, false);
                 Component made = type == typeof(Transform) ? go.transform : go.AddComponent(type);

@@ -44,6 +44,8 @@ namespace Galmelia.Tests
         public void OrderingAPartSetsOnlyThatBikesPartOfThatType()
         {
             Play.Start();
+            Assert.All(new object[] { Team.PlayerTeamTeam1, Team.PlayerTeamTeam2 }.SelectMany(t => t.GetType().GetFields() // a new game's 18 part slots are empty
+                .Where(f => f.FieldType == typeof(PartData)), (t, f) => f.GetValue(t)), Assert.Null);
             PartData bike1Before = Team.PlayerTeamTeam1.Bike1AvailableCEXPart, cenBefore = Team.PlayerTeamTeam2.Bike2AvailableCENPart;
             Play.Run("call OrderPartsManager.selectBike2", "call OrderPartsManager.selectCornerExitPartType", "call OrderPartsMenuManager.CreatePart",
                 "call OrderPartsMenuManager.setTeamDataPartsOrderedCost", "call OrderPartsManager.setPartStatusToPartOrderedAndSetCurrentMonthCooldown");
