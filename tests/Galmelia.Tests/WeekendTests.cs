@@ -152,6 +152,9 @@ namespace Galmelia.Tests
             Assert.Equal(grid.Take(12).OrderBy(r => r.BestQualifyingTime), grid.Take(12));
             Assert.Equal(grid.Skip(12).OrderBy(r => r.BestQualifyingTime), grid.Skip(12));
             Assert.Contains("SuperpoleCombinedResultsModule1/Data/RiderValue = " + grid[0].Information.Name, Play.Run("texts Combined"));
+            string again = Play.Run(Sim + "displaySuperpole1Results", Sim + "displaySuperpole2Results", Sim + "displaySuperpoleCombinedResults", "texts PositionValue");
+            foreach (var menu in new[] { ("/Superpole1Results", 15), ("/Superpole2Results", 12), ("/SuperpoleCombinedResults", 25) }) // one row per place, in order
+                Assert.Equal(Enumerable.Range(1, menu.Item2).Select(n => n.ToString()), again.Split('\n').Where(l => l.Contains(menu.Item1)).Select(l => l.Split(" = ")[1].Trim()));
         }
 
         [Fact]
@@ -201,6 +204,17 @@ namespace Galmelia.Tests
             Assert.Equal(new[] { 8, 7, 6, 0, 1, 2, 3, 4, 5 }, race1.Take(9).Select(r => r.OrderInStartingGrid));
             Assert.Equal(Enumerable.Range(9, 15), race1.Skip(9).OrderBy(r => r.BestQualifyingTime).Select(r => r.OrderInStartingGrid));
             Assert.Equal(GlobalManager.formatSecondeToRaceTime(race1[0].raceTime), Shown("_riderTimeText.8"));
+        }
+
+        [Fact]
+        public void Race2GridShowsTheQualifyingTimeOfThoseBelowTheTopNine()
+        {
+            Weekend(fp: 96, race: 96); // pole in qualifying, then last in race 1
+            Qualifying();
+            Play.Run(Grid, Sim + "SimuleRace false -50", Main + "ChangeCurrentRaceBool", "call MainSceneGlobalSmanager.displayRaceResults", Main + "ResetAIStartTiresAlreadyChosenBool", Grid);
+            RiderData player = Riders.Single(r => r.team.isPlayerTeam);
+            Assert.Equal(player.Information.Name, Shown("_riderNameText.9"));
+            Assert.Equal(GlobalManager.formatSecondeToRaceTime(player.BestQualifyingTime), Shown("_riderTimeText.9"));
         }
 
         [Fact]
