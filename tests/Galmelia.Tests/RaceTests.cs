@@ -28,8 +28,8 @@ namespace Galmelia.Tests
         static float Wear(PackageBehaviour m) => m.myBike.myWheels.tireLifetime / m.realTraveledDistance;
 
         /// <summary>What a weekend leaves: riders 29 (and 30) hired on the first bike with race scores of 80, no failure
-        /// planned; the first track cut to that many laps.</summary>
-        static string Race(int laps = 1, int riders = 2)
+        /// planned; that track (the first round's by default) cut to that many laps.</summary>
+        static string Race(int laps = 1, int riders = 2, int track = 1)
         {
             Play.Start();
             for (int n = 1; n <= riders; n++)
@@ -41,8 +41,8 @@ namespace Galmelia.Tests
                 foreach (string f in new[] { "EngineFailure", "PartFailure", "FlatTire" }) R("set Rider" + n + f + "Possible false");
             }
             R("set RaceTutorialDoneBool true", "set RaceEventTutorialDoneBool true");
-            Data<TrackData>("Tracks", 1).NumberOfLaps = laps;
-            return R("scene Race");
+            Data<TrackData>("Tracks", track).NumberOfLaps = laps;
+            return R("set CurrentTrackGO Tracks/" + track, "scene Race");
         }
 
         /// <summary>Lights out (the race UI FSM then shows the gaps), then the fastest race speed.</summary>
@@ -183,6 +183,20 @@ namespace Galmelia.Tests
             R(Speed + "_speedBtn", Speed + "_pauseBtn", Speed + "_pauseBtn");
             Assert.Equal(8 * Time.deltaTime, RaceManager.raceDeltaTime());
             Assert.Contains("SpeedBtn/Text = x1", R(Speed + "_speedBtn", "texts SpeedBtn"));
+        }
+
+        [Fact]
+        public void PitLaneLeadsToTheBoxAtItsSpeedLimit()
+        {
+            Race(2, 1, 4);
+            Go();
+            R("call RaceManager.TriggerUserRiderFlatTire false", Pit + "_pitStopPlayer1Btn", "call UIManager.SelectSoftTire 1", Pit + "_rider1SelectBtn", Speed + "_speedBtn");
+            Until(() => Moto1.inPit);
+            float entry = RaceManager.raceTime;
+            Until(() => Moto1.myRider.MotoReplacement);
+            // Assen at x4: the box is 617 m into the pit lane, 37 s at its 60 km/h (where the lane turned back on itself, the bike crawled)
+            Assert.InRange(RaceManager.raceTime - entry, 33, 41);
+            Until(() => Moto1.WaySplineIsSelected);
         }
 
         [Fact]
