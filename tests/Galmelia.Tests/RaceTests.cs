@@ -148,7 +148,7 @@ namespace Galmelia.Tests
         [Fact]
         public void PitStopChangesTyresAndCancelWithdraws()
         {
-            Race(2);
+            Race(2, track: 4);
             Go();
             Assert.Contains("not interactable", R(Pit + "_pitStopPlayer1Btn"));
             R("call RaceManager.TriggerUserRiderFlatTire false", "call RaceManager.TriggerUserRiderFlatTire true");
@@ -165,8 +165,11 @@ namespace Galmelia.Tests
             Assert.Equal(wheelsController.TireTypes.None, Get(pit, "_rider2TireSelected"));
             Assert.True(Moto1.PitStopWanted && !Moto2.PitStopWanted && !Moto2.WantNewTire);
             Until(() => Moto1.inPit);
+            float entry = RaceManager.raceTime;
             Assert.Contains("/Gap = PIT", R("texts Gap"));
             Until(() => Moto1.myRider.MotoReplacement);
+            // Assen: the box is 617 m into the pit lane, 37 s at its 60 km/h (where the lane turned back on itself, the bike crawled)
+            Assert.InRange(RaceManager.raceTime - entry, 33, 41);
             Until(() => Moto1.tireChoice == wheelsController.TireTypes.Soft);
             Assert.Equal(0, Moto1.myBike.myWheels.tireLifetime, 2);
             Until(() => Moto1.WaySplineIsSelected);
@@ -188,20 +191,6 @@ namespace Galmelia.Tests
             R(Speed + "_speedBtn", Speed + "_pauseBtn", Speed + "_pauseBtn");
             Assert.Equal(8 * Time.deltaTime, RaceManager.raceDeltaTime());
             Assert.Contains("SpeedBtn/Text = x1", R(Speed + "_speedBtn", "texts SpeedBtn"));
-        }
-
-        [Fact]
-        public void PitLaneLeadsToTheBoxAtItsSpeedLimit()
-        {
-            Race(2, 1, 4);
-            Go();
-            R("call RaceManager.TriggerUserRiderFlatTire false", Pit + "_pitStopPlayer1Btn", "call UIManager.SelectSoftTire 1", Pit + "_rider1SelectBtn", Speed + "_speedBtn");
-            Until(() => Moto1.inPit);
-            float entry = RaceManager.raceTime;
-            Until(() => Moto1.myRider.MotoReplacement);
-            // Assen at x4: the box is 617 m into the pit lane, 37 s at its 60 km/h (where the lane turned back on itself, the bike crawled)
-            Assert.InRange(RaceManager.raceTime - entry, 33, 41);
-            Until(() => Moto1.WaySplineIsSelected);
         }
 
         [Fact]
