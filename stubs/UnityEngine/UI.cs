@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems (Unity 2018): UnityEvent (with its
-// persistent calls), the UI
-// controls (Graphic, Image, Selectable, Button, Toggle, Slider, Dropdown, Scrollbar) keeping their values and calling
-// their listeners. Written from the project's callers; not Unity's code.
+// persistent calls), the UI controls (Graphic, Image, Selectable, Button, Toggle and its group, Slider, Dropdown,
+// Scrollbar) keeping their values and calling their listeners. Written from the project's callers; not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
