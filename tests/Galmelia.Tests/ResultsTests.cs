@@ -73,6 +73,10 @@ namespace Galmelia.Tests
                 TeamPoints, Rider(player.Information.RiderID).Statistics.CurrentChampionshipPointsInt,
                 AITeam1.Statistics.CurrentChampionshipPointsInt, Aprilia.Statistics.CurrentChampionshipPointsInt,
                 Season.Rider1Race1Position, MainSceneGlobalSmanager.teamRider1Position });
+            // race 2 at Aragon (12 laps) shown again once the round has moved on: the gaps, not "12 Laps" as at Assen
+            Riders.ForEach(r => r.NumberOfLapsFinished = 12);
+            Play.Run(G + "PM_ResetRaceResultsAlreadyDisplayedBool", G + "PM_ChangeCurrentRaceBool", G + "displayRaceResults", "set CurrentRoundInt 4", G + "displayRaceResults");
+            Assert.Equal("+2.000", Column("RaceResultsModule", "GapValue")[0]);
         }
 
         [Fact]

@@ -399,7 +399,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
                 GameObject lastRoundThisYearGO;
                 if (GlobalManager.CurrentRoundInt > 1)
                 {
-                    lastRoundThisYearGO = (GameObject)_tracksList[GlobalManager.CurrentRoundInt - 1];
+                    lastRoundThisYearGO = (GameObject)_tracksList[GlobalManager.CurrentRoundInt - 2];
                 }
                 else
                 {
