@@ -94,7 +94,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.QualifyingPracticeControllers._O
             {
                 if (checkIfBorderReachedWithOffset(offset))
                 {
-                    _barFocusObj.transform.position = new Vector3(_barFocusObj.transform.position.x, _startPositionBarOnY + (_focusMeterHeight / 2), _barFocusObj.transform.position.z);
+                    _barFocusObj.transform.position = new Vector3(_barFocusObj.transform.position.x, _startPositionBarOnY + Mathf.Sign(_barFocusObj.transform.position.y + offset - _startPositionBarOnY) * (_focusMeterHeight / 2), _barFocusObj.transform.position.z);
                 }
                 else
                 {
@@ -105,7 +105,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.QualifyingPracticeControllers._O
             {
                 if (checkIfBorderReachedWithOffset(offset))
                 {
-                    _barFocusObj.transform.position = new Vector3(_barFocusObj.transform.position.x, _startPositionBarOnY - (_focusMeterHeight / 2), _barFocusObj.transform.position.z);
+                    _barFocusObj.transform.position = new Vector3(_barFocusObj.transform.position.x, _startPositionBarOnY + Mathf.Sign(_barFocusObj.transform.position.y - offset - _startPositionBarOnY) * (_focusMeterHeight / 2), _barFocusObj.transform.position.z);
                 }
                 else
                 {
@@ -122,6 +122,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.QualifyingPracticeControllers._O
 
             switch (_currentArea)
             {
+                case TrafficController.TrafficArea.Excellent:
                 case TrafficController.TrafficArea.Bad:
                     if (offset > _focusMeterHeight / 2)
                     {
