@@ -78,7 +78,7 @@ public class GapCalculatorController
             //prevent the first from having negative gap.
             if (pPackage.isFirst) return 0;
 
-            List<GapPointController> gapCalcultors = BikesManager.getFirst().gapCalculator._gapPointControllers;
+            List<GapPointController> gapCalcultors = BikesManager.getFirst().gapCalculator._gapPointControllers ?? new List<GapPointController>();
 
             GapPointController firstPackage = new GapPointController(BikesManager.getFirst().getTraveledDistance(false), RaceManager.raceTime);
             
@@ -119,7 +119,7 @@ public class GapCalculatorController
             
             float distanceBetweenTargetGapController = targetGapController1.distance - targetGapController2.distance;
 
-            float percentageDistance = traveledDistanceToTargetGapController2 / distanceBetweenTargetGapController;            
+            float percentageDistance = distanceBetweenTargetGapController == 0 ? 0 : traveledDistanceToTargetGapController2 / distanceBetweenTargetGapController;            
             
             float timeBetweenTargetGaps = targetGapController1.time - targetGapController2.time;
          
