@@ -187,6 +187,9 @@ namespace Galmelia.Tests
             Assert.True(RaceManager.paused && before == Moto1.splineDistance);
             R(Speed + "_pauseBtn");
             Assert.Equal(Time.deltaTime, RaceManager.raceDeltaTime());
+            // a pause shorter than the ambient sound's fade-out: the sound plays on after the resume
+            R("set RaceManager._raceAmbientFadeOut 1", Speed + "_pauseBtn", "frames 5", Speed + "_pauseBtn", "frames 60");
+            Assert.True(((AudioSource)Get(SceneBuilder.Find<RaceManager>(), "_raceAmbientSound")).isPlaying);
             Assert.Contains("SpeedBtn/Text = x4", R(Speed + "_speedBtn", "texts SpeedBtn"));
             R(Speed + "_speedBtn", Speed + "_pauseBtn", Speed + "_pauseBtn");
             Assert.Equal(8 * Time.deltaTime, RaceManager.raceDeltaTime());

@@ -505,6 +505,10 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
         private bool _commentaryRoutineIsRunning = false;
         private Coroutine _commentaryRoutineWithDelay;
 
+        private Coroutine _raceAmbientFadeOutRoutine;
+        private Coroutine _timeWarpFadeOutRoutine;
+        private Coroutine _rainFadeOutRoutine;
+
         private bool _isRaceWithTuto;
         private bool _isRaceWithEventTuto;
 
@@ -964,10 +968,10 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
             if (0.0f == _INSTANCE._raceSpeed)
             {
                 if (_INSTANCE._raceAmbientSound.isPlaying)
-                    _INSTANCE.StartCoroutine(FadeOutRaceAmbientSound());
+                    _INSTANCE._raceAmbientFadeOutRoutine = _INSTANCE.StartCoroutine(FadeOutRaceAmbientSound());
 
                 if (_INSTANCE._timeWarpSound.isPlaying)
-                    _INSTANCE.StartCoroutine(FadeOutTimeWarpSound());
+                    _INSTANCE._timeWarpFadeOutRoutine = _INSTANCE.StartCoroutine(FadeOutTimeWarpSound());
 
                 if (RaceStartBehaviour.RaceStartSoundIsPlaying())
                     RaceStartBehaviour.FadeRaceStartSound();
@@ -976,11 +980,11 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
                 {
                     if (_INSTANCE._currentWeatherState == WeatherState.Rainy)
                     {
-                        _INSTANCE.StartCoroutine(_INSTANCE.FadeOutRainSound(0f, _INSTANCE._rainVolumeRainyWeather, true));
+                        _INSTANCE._rainFadeOutRoutine = _INSTANCE.StartCoroutine(_INSTANCE.FadeOutRainSound(0f, _INSTANCE._rainVolumeRainyWeather, true));
                     }
                     else
                     {
-                        _INSTANCE.StartCoroutine(_INSTANCE.FadeOutRainSound(0f, _INSTANCE._rainVolumeStormWeather, true));
+                        _INSTANCE._rainFadeOutRoutine = _INSTANCE.StartCoroutine(_INSTANCE.FadeOutRainSound(0f, _INSTANCE._rainVolumeStormWeather, true));
                     }
                 }
 
@@ -999,10 +1003,13 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 
             if (1.0f == _INSTANCE._raceSpeed)
             {
+                CancelFadeOut(ref _INSTANCE._raceAmbientFadeOutRoutine, _INSTANCE._raceAmbientSound);
                 _INSTANCE.StartCoroutine(FadeInRaceAmbientSound());
 
                 if (_INSTANCE._timeWarpSound.isPlaying)
-                    _INSTANCE.StartCoroutine(FadeOutTimeWarpSound());
+                    _INSTANCE._timeWarpFadeOutRoutine = _INSTANCE.StartCoroutine(FadeOutTimeWarpSound());
+
+                CancelFadeOut(ref _INSTANCE._rainFadeOutRoutine, _INSTANCE._rainSound);
 
                 if (_INSTANCE._currentWeatherState == WeatherState.Rainy)
                 {
@@ -1062,11 +1069,14 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 
             if (_INSTANCE._raceSpeed == UIManager.raceSpeedController.SecondSpeedFactor || _INSTANCE._raceSpeed == UIManager.raceSpeedController.ThirdSpeedFactor)
             {
+                CancelFadeOut(ref _INSTANCE._timeWarpFadeOutRoutine, _INSTANCE._timeWarpSound);
                 if (!_INSTANCE._timeWarpSound.isPlaying)
                     _INSTANCE.StartCoroutine(FadeInTimeWarpSound());
 
                 if (_INSTANCE._raceAmbientSound.isPlaying)
-                    _INSTANCE.StartCoroutine(FadeOutRaceAmbientSound());
+                    _INSTANCE._raceAmbientFadeOutRoutine = _INSTANCE.StartCoroutine(FadeOutRaceAmbientSound());
+
+                CancelFadeOut(ref _INSTANCE._rainFadeOutRoutine, _INSTANCE._rainSound);
 
                 if (RaceStartBehaviour.RaceStartSoundIsPlaying())
                     RaceStartBehaviour.FadeRaceStartSound();
@@ -1126,6 +1136,17 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
                     }
                 }
             }
+        }
+
+        // Arrête un fade out en cours et coupe la source pour qu'elle puisse être relancée
+        private static void CancelFadeOut(ref Coroutine routine, AudioSource source)
+        {
+            if (routine == null)
+                return;
+
+            _INSTANCE.StopCoroutine(routine);
+            routine = null;
+            source.Stop();
         }
 
         // Retourne le segment correspondant à une distance sur la spline donnée
