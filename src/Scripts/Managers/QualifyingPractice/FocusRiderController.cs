@@ -164,11 +164,6 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.QualifyingPracticeControllers
         {
             if (!movementLocked)
             {
-                _needToMoveUp = false;
-                _loseFocus = true;
-                _needToMoveUp = true;
-                _maxFocus = true;
-
                 if (_changeDirection)
                 {
                     if (_loseFocus)
