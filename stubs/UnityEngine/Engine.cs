@@ -188,6 +188,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; } = Step;
         public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return (float)realtimeD; } }
 
         internal static void Advance()
         {

@@ -306,7 +306,7 @@ namespace TaldeNix.GALMELIA.Behaviours
         private void BeginDrag(float screenX, float screenY)
         {
             PanGestureLastsPosition = new Vector3?[5];
-            PanGestureLastsPosition[0] = new Vector3(screenX, screenY, (float)(System.DateTime.Now.Millisecond / 1000)); //permet de calculer la vitesse avec horaire milliseconds
+            PanGestureLastsPosition[0] = new Vector3(screenX, screenY, Time.realtimeSinceStartup * 1000f); //permet de calculer la vitesse avec horaire milliseconds
             lastFindersXPosition = new Vector2(screenX, screenY);
         }
 
@@ -320,7 +320,7 @@ namespace TaldeNix.GALMELIA.Behaviours
 
             PanGestureLastsPosition = newValue;
 
-            PanGestureLastsPosition[0] = new Vector3(screenX, screenY, System.DateTime.Now.Millisecond);
+            PanGestureLastsPosition[0] = new Vector3(screenX, screenY, Time.realtimeSinceStartup * 1000f);
 
             //ici on peut avoir l'information sur la drag de l'utilisateur et mettre à jour la rotation de la caméra
 
@@ -377,7 +377,7 @@ namespace TaldeNix.GALMELIA.Behaviours
             }
 
             //utilisé pour la vitesse
-            float finalMillisecond = (((float)System.DateTime.Now.Millisecond - last.z) / 1000);
+            float finalMillisecond = ((Time.realtimeSinceStartup * 1000f - last.z) / 1000);
             //utilisé pour l'angle
             float moveX = first.x - last.x;
 
