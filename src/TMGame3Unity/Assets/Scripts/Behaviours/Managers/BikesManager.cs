@@ -873,7 +873,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
                 {
                     if (lastMoto == null)
                     {
-                        return _INSTANCE._motosPositionOnLap[_INSTANCE._motosPositionOnLap.Length - 2];
+                        return _INSTANCE._motosPositionOnLap[_INSTANCE._motosPositionOnLap.Length - 1];
                     }
                     else
                     {
