@@ -1,4 +1,4 @@
-// Issue 7: hospitality improvements, the money shop and rewarded ads, through the host.
+// Hospitality improvements, the money shop and rewarded ads, through the host.
 using System.Linq;
 using AppodealAds.Unity.Api;
 using GalmeliaHost;

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Galmelia.Tests
 {
-    /// <summary>Issue 9: the race scene, from the grid to the flag.</summary>
+    /// <summary>The race scene, from the grid to the flag.</summary>
     public class RaceTests
     {
         const string Ui = "click UIManager.", Pit = Ui + "_pitStopUIController.", Speed = Ui + "_raceSpeedController.", Att = Ui + "_attitudeBtns.Rider1";

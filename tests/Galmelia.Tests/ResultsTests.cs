@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Galmelia.Tests
 {
-    /// <summary>Issue 10: after the race (results, standings, prizes, end of season, reset, save lists, save file).</summary>
+    /// <summary>After the race (results, standings, prizes, end of season, reset, save lists, save file).</summary>
     public class ResultsTests
     {
         const string G = "call MainSceneGlobalSmanager.", EOS = "call EndOfSeasonManager.";
