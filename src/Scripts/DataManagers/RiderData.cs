@@ -115,23 +115,23 @@ public class RiderData : MonoBehaviour
 	public float getBestQualifyingTime()
 	{
 
-		float[] titi = new float[2];
+		float[] sortedTimes = new float[2];
 		if(qualifyingTimes.Length != 2){
 
-			titi[0] = qualifyingTimes[0];
-			titi[1] = qualifyingTimes[1];
-			qualifyingTimes = (float[]) titi.Clone();
+			sortedTimes[0] = qualifyingTimes[0];
+			sortedTimes[1] = qualifyingTimes[1];
+			qualifyingTimes = (float[]) sortedTimes.Clone();
 		}
 
-		titi = (float[]) qualifyingTimes.Clone ();
+		sortedTimes = (float[]) qualifyingTimes.Clone ();
 
-		Array.Sort (titi, delegate(float a, float b) {
+		Array.Sort (sortedTimes, delegate(float a, float b) {
 			return a.CompareTo(b); 
 		}
 		);
 
 		
-		return titi [0];
+		return sortedTimes [0];
 	}
 
 	public void SetPlayerStats(string pName, float pCornerEntry, float pCornerExit, float pTopSpeed)
@@ -148,12 +148,12 @@ public class RiderData : MonoBehaviour
 	//Bike Manufacturer (utilisé pour l'IA et le joueur)
 	public string getBikeManufacturer()
 	{
-		GameObject test;
+		GameObject bikeGO;
 		if(Information.IsRider1){
-			test = (GameObject) MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList [team.Crew1.Bike1ID - 1];}
+			bikeGO = (GameObject) MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList [team.Crew1.Bike1ID - 1];}
 		else{
-			test = (GameObject) MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList [team.Crew2.Bike2ID - 1];}	
-		return test.GetComponent<BikeData>().Information.Manufacturer;
+			bikeGO = (GameObject) MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList [team.Crew2.Bike2ID - 1];}	
+		return bikeGO.GetComponent<BikeData>().Information.Manufacturer;
 	}
 }
 

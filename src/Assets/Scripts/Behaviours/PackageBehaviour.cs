@@ -664,8 +664,8 @@ namespace TaldeNix.GALMELIA.Behaviours {
                         crashLaterality = -1;
                         riderMesh.mesh = _riderCrashRightMesh;
                     }
-                    int randomBool = UnityEngine.Random.Range(0, 2) * 2 - 1;
-                    crashRotationSpeed = UnityEngine.Random.Range(0f, 300f) * randomBool;
+                    int randomSign = UnityEngine.Random.Range(0, 2) * 2 - 1;
+                    crashRotationSpeed = UnityEngine.Random.Range(0f, 300f) * randomSign;
                 }
 
                 float crashVelocity = 100;
@@ -790,11 +790,11 @@ namespace TaldeNix.GALMELIA.Behaviours {
                 pDistance = waySpline.Length - pDistance;
             }
             float angle = (getAngle(pDistance, waySpline).eulerAngles.y + 90) * Mathf.Deg2Rad;
-            float x = Mathf.Cos(angle);
-            float z = Mathf.Sin(angle);
-            Vector3 newVector = new Vector3(z, 0, x);
-            Vector3 positionY = waySpline.InterpolateByDistanceFast(pDistance) + waySpline.transform.position;
-            return positionY + (newVector * pLateralPos);
+            float z = Mathf.Cos(angle);
+            float x = Mathf.Sin(angle);
+            Vector3 newVector = new Vector3(x, 0, z);
+            Vector3 splinePosition = waySpline.InterpolateByDistanceFast(pDistance) + waySpline.transform.position;
+            return splinePosition + (newVector * pLateralPos);
         }
         //Return the position on the spline
         private Vector3 getVectorPositionByPosition(float distance, CurvySpline waySpline) {

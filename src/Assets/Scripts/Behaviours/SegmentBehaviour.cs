@@ -229,8 +229,8 @@ namespace TaldeNix.GALMELIA.Behaviours
         {
             setMinMaxSpeed();
 
-            float ms = getMaxSpeedByMeterPerSecond();
-            float mins = getMinSpeedByMeterPerSecond();
+            float maxSpeed = getMaxSpeedByMeterPerSecond();
+            float minSpeed = getMinSpeedByMeterPerSecond();
             float levelSpeed = 0;
 
             switch (_segmentType)
@@ -246,7 +246,7 @@ namespace TaldeNix.GALMELIA.Behaviours
                     break;
             }
 
-            float correction = (levelSpeed * (ms - mins) / 1000) + mins;
+            float correction = (levelSpeed * (maxSpeed - minSpeed) / 1000) + minSpeed;
             return correction;
         }
 

@@ -139,7 +139,7 @@ namespace TaldeNix.GALMELIA.Behaviours
         bool _canCheckScale = true;
 
         //Utile pendant les drag pour connaitre les mouvements finger par finger
-        Vector2 lastFindersXPosition;
+        Vector2 lastFingerPosition;
 
         //utilisé pour enregistrer les dernieres position d'une drag
         Vector3?[] PanGestureLastsPosition;
@@ -220,10 +220,10 @@ namespace TaldeNix.GALMELIA.Behaviours
         void setPosition()
         {   
             //obtenir la position de la moto du joueur
-            PackageBehaviour _motoPosition = PlayerManager.getSelectedPlayerMoto();
+            PackageBehaviour playerMoto = PlayerManager.getSelectedPlayerMoto();
 
             //We allways need the follow the position of the player
-            transform.position = _motoPosition.transform.position;
+            transform.position = playerMoto.transform.position;
 
             /***** premiere frame *****/
 
@@ -231,7 +231,7 @@ namespace TaldeNix.GALMELIA.Behaviours
             {
                 firstFrame = false;
                 //on set la rotation initiale
-                transform.rotation = _motoPosition.transform.rotation;
+                transform.rotation = playerMoto.transform.rotation;
 
                 //on incline la caméra légérement initialement pour l'animation
                 transform.Rotate(_vectorRight, _startVerticalAngle);
@@ -307,7 +307,7 @@ namespace TaldeNix.GALMELIA.Behaviours
         {
             PanGestureLastsPosition = new Vector3?[5];
             PanGestureLastsPosition[0] = new Vector3(screenX, screenY, Time.realtimeSinceStartup * 1000f); //permet de calculer la vitesse avec horaire milliseconds
-            lastFindersXPosition = new Vector2(screenX, screenY);
+            lastFingerPosition = new Vector2(screenX, screenY);
         }
 
         private void DragTo(float screenX, float screenY)
@@ -326,7 +326,7 @@ namespace TaldeNix.GALMELIA.Behaviours
 
 
             //Position X
-            float moveX = screenX - lastFindersXPosition.x;
+            float moveX = screenX - lastFingerPosition.x;
 
             //Multiplicator
             moveX *= _rotationSpeedMultiplicator;
@@ -336,7 +336,7 @@ namespace TaldeNix.GALMELIA.Behaviours
             transform.RotateAround(transform.position, _vectorUp, (moveX));
 
             //Position Y
-            float moveY = (lastFindersXPosition.y - screenY);
+            float moveY = (lastFingerPosition.y - screenY);
 
             //Multiplicator
             moveY *= _rotationSpeedMultiplicator;
@@ -358,7 +358,7 @@ namespace TaldeNix.GALMELIA.Behaviours
             transform.Rotate(_vectorRight, moveY);
 
             //on sauvegarde les positions start
-            lastFindersXPosition = new Vector2(screenX, screenY);
+            lastFingerPosition = new Vector2(screenX, screenY);
         }
 
         private void EndDrag(float screenX, float screenY)
@@ -377,12 +377,12 @@ namespace TaldeNix.GALMELIA.Behaviours
             }
 
             //utilisé pour la vitesse
-            float finalMillisecond = ((Time.realtimeSinceStartup * 1000f - last.z) / 1000);
+            float elapsedSeconds = ((Time.realtimeSinceStartup * 1000f - last.z) / 1000);
             //utilisé pour l'angle
             float moveX = first.x - last.x;
 
             //vitesse
-            float speed = ((moveX / finalMillisecond) * 0.01f);
+            float speed = ((moveX / elapsedSeconds) * 0.01f);
 
             //Add velocity!
             GetComponent<Rigidbody>().angularVelocity = _vectorUp * speed * _rotationSpeedMultiplicator;
@@ -453,36 +453,36 @@ namespace TaldeNix.GALMELIA.Behaviours
             if (bumpUp)
             {
                 //vecteur de fin 
-                Vector3 minVector = new Vector3(_maxDistance, _maxDistance, _maxDistance);
+                Vector3 targetScale = new Vector3(_maxDistance, _maxDistance, _maxDistance);
 
                 //on réalise le bump
                 while (_timer < _bumpTime)
                 {
-                    transform.localScale = Vector3.Lerp(_currentLocalScale, minVector, _timer);
+                    transform.localScale = Vector3.Lerp(_currentLocalScale, targetScale, _timer);
                     _timer += Time.deltaTime;
 
                     yield return new WaitForEndOfFrame();
                 }
 
-                transform.localScale = minVector;
+                transform.localScale = targetScale;
 
                 //le bump est réalisé
             }
             else
             {
                 //vecteur de fin
-                Vector3 maxVector = new Vector3(_minDistance, _minDistance, _minDistance);
+                Vector3 targetScale = new Vector3(_minDistance, _minDistance, _minDistance);
 
                 //on réalise le bump
                 while (_timer < _bumpTime)
                 {
-                    transform.localScale = Vector3.Lerp(_currentLocalScale, maxVector, _timer);
+                    transform.localScale = Vector3.Lerp(_currentLocalScale, targetScale, _timer);
                     _timer += Time.deltaTime;
 
                     yield return new WaitForEndOfFrame();
                 }
 
-                transform.localScale = maxVector;
+                transform.localScale = targetScale;
 
 
                 //le bump est terminé

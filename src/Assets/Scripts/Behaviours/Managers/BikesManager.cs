@@ -1125,19 +1125,19 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
         {
             RiderData rData;
 
-            GameObject teamObject1;
-            GameObject teamObject2;
+            GameObject crewChiefGO;
+            GameObject bikeGO;
 
-            float flatStat;
-            float riderFlatStat;
-            float crewChiefFlatStat;
-            float bikeFlatStat;
-            float rider1Stat;
-            float rider2Stat;
-            float crewChief1Stat;
-            float crewChief2Stat;
-            float bike1Stat;
-            float bike2Stat;
+            float topSpeedStat;
+            float riderTopSpeedStat;
+            float crewChiefTopSpeedStat;
+            float bikeTopSpeedStat;
+            float riderCornerEntryStat;
+            float riderCornerExitStat;
+            float crewChiefCornerEntryStat;
+            float crewChiefCornerExitStat;
+            float bikeCornerEntryStat;
+            float bikeCornerExitStat;
 
             for (int i = 0; i < motos.Length; i++)
             {
@@ -1150,65 +1150,65 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
                 }
                 else
                 {
-                    rider1Stat = rData.Characteristics.CornerEntry;
-                    rider2Stat = rData.Characteristics.CornerExit;
-                    riderFlatStat = rData.Characteristics.TopSpeed;
+                    riderCornerEntryStat = rData.Characteristics.CornerEntry;
+                    riderCornerExitStat = rData.Characteristics.CornerExit;
+                    riderTopSpeedStat = rData.Characteristics.TopSpeed;
 
                     if (rData.Information.IsRider1)
                     {
                         if (!GameGmanager.DebugMode)
                         {
-                            teamObject1 = (GameObject)MainSceneGlobalSmanager.saveDatasManager.CrewChiefsArrayList[rData.team.Crew1.CrewChief1ID - 1];
-                            teamObject2 = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[rData.team.Crew1.Bike1ID - 1];
+                            crewChiefGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.CrewChiefsArrayList[rData.team.Crew1.CrewChief1ID - 1];
+                            bikeGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[rData.team.Crew1.Bike1ID - 1];
                         }
                         else
                         {
-                            teamObject1 = (GameObject)DebugRaceManager.CrewChiefsArrayList[rData.team.Crew1.CrewChief1ID - 1];
-                            teamObject2 = (GameObject)DebugRaceManager.ManufacturersArrayList[rData.team.Crew1.Bike1ID - 1];
+                            crewChiefGO = (GameObject)DebugRaceManager.CrewChiefsArrayList[rData.team.Crew1.CrewChief1ID - 1];
+                            bikeGO = (GameObject)DebugRaceManager.ManufacturersArrayList[rData.team.Crew1.Bike1ID - 1];
                         }
 
-                        crewChief1Stat = teamObject1.GetComponent<CrewChiefData>().Characteristics.CornerEntry;
-                        crewChief2Stat = teamObject1.GetComponent<CrewChiefData>().Characteristics.CornerExit;
-                        crewChiefFlatStat = teamObject1.GetComponent<CrewChiefData>().Characteristics.TopSpeed;
+                        crewChiefCornerEntryStat = crewChiefGO.GetComponent<CrewChiefData>().Characteristics.CornerEntry;
+                        crewChiefCornerExitStat = crewChiefGO.GetComponent<CrewChiefData>().Characteristics.CornerExit;
+                        crewChiefTopSpeedStat = crewChiefGO.GetComponent<CrewChiefData>().Characteristics.TopSpeed;
 
-                        bike1Stat = teamObject2.GetComponent<BikeData>().Characteristics.CornerEntry;
-                        bike2Stat = teamObject2.GetComponent<BikeData>().Characteristics.CornerExit;
-                        bikeFlatStat = teamObject2.GetComponent<BikeData>().Characteristics.TopSpeed;
+                        bikeCornerEntryStat = bikeGO.GetComponent<BikeData>().Characteristics.CornerEntry;
+                        bikeCornerExitStat = bikeGO.GetComponent<BikeData>().Characteristics.CornerExit;
+                        bikeTopSpeedStat = bikeGO.GetComponent<BikeData>().Characteristics.TopSpeed;
 
                         float malus = UnityEngine.Random.Range(GameGmanager.MaxFlatMalusForAI, GameGmanager.MaxFlatBonusForAI);
 
-                        rider1Stat = ((rider1Stat + crewChief1Stat + bike1Stat) / 3) + malus;
-                        rider2Stat = ((rider2Stat + crewChief2Stat + bike2Stat) / 3) + malus;
-                        flatStat = ((riderFlatStat + crewChiefFlatStat + bikeFlatStat) / 3) + malus;
+                        riderCornerEntryStat = ((riderCornerEntryStat + crewChiefCornerEntryStat + bikeCornerEntryStat) / 3) + malus;
+                        riderCornerExitStat = ((riderCornerExitStat + crewChiefCornerExitStat + bikeCornerExitStat) / 3) + malus;
+                        topSpeedStat = ((riderTopSpeedStat + crewChiefTopSpeedStat + bikeTopSpeedStat) / 3) + malus;
                     }
                     else
                     {
                         if (!GameGmanager.DebugMode)
                         {
-                            teamObject1 = (GameObject)MainSceneGlobalSmanager.saveDatasManager.CrewChiefsArrayList[rData.team.Crew2.CrewChief2ID - 1];
-                            teamObject2 = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[rData.team.Crew2.Bike2ID - 1];
+                            crewChiefGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.CrewChiefsArrayList[rData.team.Crew2.CrewChief2ID - 1];
+                            bikeGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[rData.team.Crew2.Bike2ID - 1];
                         }
                         else
                         {
-                            teamObject1 = (GameObject)DebugRaceManager.CrewChiefsArrayList[rData.team.Crew2.CrewChief2ID - 1];
-                            teamObject2 = (GameObject)DebugRaceManager.ManufacturersArrayList[rData.team.Crew2.Bike2ID - 1];
+                            crewChiefGO = (GameObject)DebugRaceManager.CrewChiefsArrayList[rData.team.Crew2.CrewChief2ID - 1];
+                            bikeGO = (GameObject)DebugRaceManager.ManufacturersArrayList[rData.team.Crew2.Bike2ID - 1];
                         }
 
-                        crewChief1Stat = teamObject1.GetComponent<CrewChiefData>().Characteristics.CornerEntry;
-                        crewChief2Stat = teamObject1.GetComponent<CrewChiefData>().Characteristics.CornerExit;
-                        crewChiefFlatStat = teamObject1.GetComponent<CrewChiefData>().Characteristics.TopSpeed;
+                        crewChiefCornerEntryStat = crewChiefGO.GetComponent<CrewChiefData>().Characteristics.CornerEntry;
+                        crewChiefCornerExitStat = crewChiefGO.GetComponent<CrewChiefData>().Characteristics.CornerExit;
+                        crewChiefTopSpeedStat = crewChiefGO.GetComponent<CrewChiefData>().Characteristics.TopSpeed;
 
-                        bike1Stat = teamObject2.GetComponent<BikeData>().Characteristics.CornerEntry;
-                        bike2Stat = teamObject2.GetComponent<BikeData>().Characteristics.CornerExit;
-                        bikeFlatStat = teamObject2.GetComponent<BikeData>().Characteristics.TopSpeed;
+                        bikeCornerEntryStat = bikeGO.GetComponent<BikeData>().Characteristics.CornerEntry;
+                        bikeCornerExitStat = bikeGO.GetComponent<BikeData>().Characteristics.CornerExit;
+                        bikeTopSpeedStat = bikeGO.GetComponent<BikeData>().Characteristics.TopSpeed;
 
                         float malus = UnityEngine.Random.Range(GameGmanager.MaxFlatMalusForAI, GameGmanager.MaxFlatBonusForAI);
 
-                        rider1Stat = ((rider1Stat + crewChief1Stat + bike1Stat) / 3) + malus;
-                        rider2Stat = ((rider2Stat + crewChief2Stat + bike2Stat) / 3) + malus;
-                        flatStat = ((riderFlatStat + crewChiefFlatStat + bikeFlatStat) / 3) + malus;
+                        riderCornerEntryStat = ((riderCornerEntryStat + crewChiefCornerEntryStat + bikeCornerEntryStat) / 3) + malus;
+                        riderCornerExitStat = ((riderCornerExitStat + crewChiefCornerExitStat + bikeCornerExitStat) / 3) + malus;
+                        topSpeedStat = ((riderTopSpeedStat + crewChiefTopSpeedStat + bikeTopSpeedStat) / 3) + malus;
                     }
-                    _motos[i].setStats((rider1Stat * 1000), (rider2Stat * 1000), (flatStat * 1000));
+                    _motos[i].setStats((riderCornerEntryStat * 1000), (riderCornerExitStat * 1000), (topSpeedStat * 1000));
                 }
 
                 _motos[i].myRider.setName(rData.Information.Name);

@@ -98,11 +98,11 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
         private void UpdateWorldChampionManufacturerView()
         {
             GameObject bikeGO;
-            List<BikeData> teamMembersList = new List<BikeData>(GameGmanager.globalTeamsController.manufacturersRidersList);
+            List<BikeData> manufacturersList = new List<BikeData>(GameGmanager.globalTeamsController.manufacturersRidersList);
 
-            teamMembersList.Sort((a, b) => b.Statistics.CurrentChampionshipPointsInt.CompareTo(a.Statistics.CurrentChampionshipPointsInt));
+            manufacturersList.Sort((a, b) => b.Statistics.CurrentChampionshipPointsInt.CompareTo(a.Statistics.CurrentChampionshipPointsInt));
 
-            bikeGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[teamMembersList[0].Information.BikeID -1];
+            bikeGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[manufacturersList[0].Information.BikeID -1];
 
             _endOfSeasonController.UpdateWorldChampionManufacturerView(bikeGO.GetComponent<BikeGraphics>().Portrait);
         }

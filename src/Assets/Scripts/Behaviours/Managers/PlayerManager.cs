@@ -253,45 +253,45 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 
         public static void setFast(int riderNumber)
         {
-            PackageBehaviour riderController;
+            PackageBehaviour moto;
 
             if (riderNumber == 1)
-                riderController = getPlayerMoto1();
+                moto = getPlayerMoto1();
             else
-                riderController = getPlayerMoto2();
+                moto = getPlayerMoto2();
 
-            riderController.statsModificator = BikesManager.fastPercent;
-            riderController.wheelLifetimeModificator = BikesManager.fastWheelLifetimeLoss;
-            riderController.speedCrashRisk = BikesManager.crashRisk.FastCrashRisk;
+            moto.statsModificator = BikesManager.fastPercent;
+            moto.wheelLifetimeModificator = BikesManager.fastWheelLifetimeLoss;
+            moto.speedCrashRisk = BikesManager.crashRisk.FastCrashRisk;
         }
 
         public static void setFaster(int riderNumber)
         {
-            PackageBehaviour riderController;
+            PackageBehaviour moto;
 
             if (riderNumber == 1)
-                riderController = getPlayerMoto1();
+                moto = getPlayerMoto1();
             else
-                riderController = getPlayerMoto2();
+                moto = getPlayerMoto2();
 
-            riderController.statsModificator = BikesManager.fasterPercent;
-            riderController.wheelLifetimeModificator = BikesManager.fasterWheelLifetimeLoss;
-            riderController.speedCrashRisk = BikesManager.crashRisk.FasterCrashRisk;
+            moto.statsModificator = BikesManager.fasterPercent;
+            moto.wheelLifetimeModificator = BikesManager.fasterWheelLifetimeLoss;
+            moto.speedCrashRisk = BikesManager.crashRisk.FasterCrashRisk;
         }
 
         // Player can choose to try to overtake
         public static void setFastest(int riderNumber)
         {
-            PackageBehaviour riderController;
+            PackageBehaviour moto;
 
             if (riderNumber == 1)
-                riderController = getPlayerMoto1();
+                moto = getPlayerMoto1();
             else
-                riderController = getPlayerMoto2();
+                moto = getPlayerMoto2();
 
-            riderController.statsModificator = BikesManager.fastestPercent;
-            riderController.wheelLifetimeModificator = BikesManager.fastestWheelLifetimeLoss;
-            riderController.speedCrashRisk = BikesManager.crashRisk.FastestCrashRisk;
+            moto.statsModificator = BikesManager.fastestPercent;
+            moto.wheelLifetimeModificator = BikesManager.fastestWheelLifetimeLoss;
+            moto.speedCrashRisk = BikesManager.crashRisk.FastestCrashRisk;
         }
 
         public static void setTakeover(int riderNumber)

@@ -220,9 +220,9 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             {
                 RiderData champRider = allRidersInChamp[j];
 
-                GameObject champRiderBikeGO = (GameObject)_SaveDatasManager.RidersArrayList[champRider.Information.RiderID - 1];
+                GameObject champRiderGO = (GameObject)_SaveDatasManager.RidersArrayList[champRider.Information.RiderID - 1];
 
-                mainSceneUiSmanager.displayRiderStanding(j + 1, champRider.team.Information.color, champRider.Information.Name, champRider.team.Information.name, champRiderBikeGO.GetComponent<CrewGraphics.RiderGraphics>().Flag, allRidersInChamp[0].Statistics.CurrentChampionshipPointsInt - champRider.Statistics.CurrentChampionshipPointsInt, champRider.Information.RaceNumber, champRider.Statistics.CurrentChampionshipPointsInt, allRidersInChamp.Count, champRider.team.isPlayerTeam, playerTeamIsDisplayed);
+                mainSceneUiSmanager.displayRiderStanding(j + 1, champRider.team.Information.color, champRider.Information.Name, champRider.team.Information.name, champRiderGO.GetComponent<CrewGraphics.RiderGraphics>().Flag, allRidersInChamp[0].Statistics.CurrentChampionshipPointsInt - champRider.Statistics.CurrentChampionshipPointsInt, champRider.Information.RaceNumber, champRider.Statistics.CurrentChampionshipPointsInt, allRidersInChamp.Count, champRider.team.isPlayerTeam, playerTeamIsDisplayed);
 
                 if (champRider.team.isPlayerTeam)
                 {

@@ -501,7 +501,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             }
 
             TextMeshProUGUI position = resultsModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI rider = resultsModule.transform.Find("Data").Find("RiderValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = resultsModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI team = resultsModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
@@ -509,7 +509,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             TextMeshProUGUI raceNumber = resultsModule.transform.Find("Data").Find("RaceNumberValue").GetComponent<TextMeshProUGUI>();
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             rider.text = pRiderName;
             gap.text = GlobalManager.formatSecondeToGapForma(pGap);
             team.text = pTeamName;
@@ -568,7 +568,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             }
 
             TextMeshProUGUI position = resultsModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI rider = resultsModule.transform.Find("Data").Find("RiderValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = resultsModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI team = resultsModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
@@ -576,7 +576,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             TextMeshProUGUI raceNumber = resultsModule.transform.Find("Data").Find("RaceNumberValue").GetComponent<TextMeshProUGUI>();
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             rider.text = pRiderName;
             gap.text = GlobalManager.formatSecondeToGapForma(pGap);
             team.text = pTeamName;
@@ -758,7 +758,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             }
 
             TextMeshProUGUI position = resultsModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI rider = resultsModule.transform.Find("Data").Find("RiderValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = resultsModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI team = resultsModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
@@ -766,7 +766,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             TextMeshProUGUI raceNumber = resultsModule.transform.Find("Data").Find("RaceNumberValue").GetComponent<TextMeshProUGUI>();
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             rider.text = pRiderName;
             gap.text = GlobalManager.formatSecondeToGapForma(pGap);
             team.text = pTeamName;
@@ -825,7 +825,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
 
             TextMeshProUGUI position = resultsModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI rider = resultsModule.transform.Find("Data").Find("RiderValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = resultsModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI team = resultsModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
@@ -833,7 +833,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             TextMeshProUGUI raceNumber = resultsModule.transform.Find("Data").Find("RaceNumberValue").GetComponent<TextMeshProUGUI>();
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             rider.text = pRiderName;
             gap.text = GlobalManager.formatSecondeToGapForma(pGap);
             team.text = pTeamName;
@@ -892,7 +892,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
 
             TextMeshProUGUI position = resultsModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI rider = resultsModule.transform.Find("Data").Find("RiderValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = resultsModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI team = resultsModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
@@ -900,7 +900,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             TextMeshProUGUI raceNumber = resultsModule.transform.Find("Data").Find("RaceNumberValue").GetComponent<TextMeshProUGUI>();
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             rider.text = pRiderName;
             gap.text = GlobalManager.formatSecondeToGapForma(pGap);
             team.text = pTeamName;
@@ -959,10 +959,10 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
 
             TextMeshProUGUI position = resultsModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = resultsModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI rider = resultsModule.transform.Find("Data").Find("RiderValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI team = resultsModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
-            TextMeshProUGUI points14 = resultsModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
+            TextMeshProUGUI pointsText = resultsModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI raceNumber = resultsModule.transform.Find("Data").Find("RaceNumberValue").GetComponent<TextMeshProUGUI>();
 
             if (pPos > 1)
@@ -985,11 +985,11 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             }
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             rider.text = pRiderName;
             team.text = pTeamName;
             raceNumber.text = pRaceNumber.ToString();
-            points14.text = points == 0 ? "-" : "+"+points;
+            pointsText.text = points == 0 ? "-" : "+"+points;
             if (pIsRiderPlayer)
             {
                 GameObject playerHighlight = resultsModule.transform.Find("Graphics").Find("PlayerTeam").gameObject;
@@ -1035,20 +1035,20 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
 
             TextMeshProUGUI position = riderPositionModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = riderPositionModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = riderPositionModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI team = riderPositionModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI rider = riderPositionModule.transform.Find("Data").Find("RiderValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = riderPositionModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
-            TextMeshProUGUI points3 = riderPositionModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
+            TextMeshProUGUI pointsText = riderPositionModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
             Image country = riderPositionModule.transform.Find("Data").Find("CountryValue").GetComponent<Image>();
             TextMeshProUGUI raceNumber = riderPositionModule.transform.Find("Data").Find("RaceNumberValue").GetComponent<TextMeshProUGUI>();
 
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             rider.text = pRiderName;
             team.text = pTeamName;
-            points3.text = points.ToString();
+            pointsText.text = points.ToString();
             country.sprite = pRiderFlag;
             raceNumber.text = pRaceNumber.ToString();
             if (pPointsGap == 0)
@@ -1156,7 +1156,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
          * @param int points
          * @param bool pIsTeamPlayer Si c'est l'equipe du joueur ou non
          */
-        public void displayTeamsStanding(int pPos, Color pColor, string pTeamName, int pPointsGap, int points, int pRiderNumber, bool pIsTeamPlayer, bool scrollbarAlreadySet)
+        public void displayTeamsStanding(int pPos, Color pColor, string pTeamName, int pPointsGap, int points, int pTeamNumber, bool pIsTeamPlayer, bool scrollbarAlreadySet)
         {
             List<GameObject> teamPositionModuleList = _TeamPositionModuleList;
             GameObject teamPositionModule = _TeamPositionModule;
@@ -1176,16 +1176,16 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
 
 
             TextMeshProUGUI position = teamPositionModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            Image Team = teamPositionModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
+            Image teamColor = teamPositionModule.transform.Find("Data").Find("TeamColorValue").GetComponent<Image>();
             TextMeshProUGUI team = teamPositionModule.transform.Find("Data").Find("TeamValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = teamPositionModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
-            TextMeshProUGUI points3 = teamPositionModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
+            TextMeshProUGUI pointsText = teamPositionModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
 
 
             position.text = pPos.ToString();
-            Team.color = pColor;
+            teamColor.color = pColor;
             team.text = pTeamName;
-            points3.text = points.ToString();
+            pointsText.text = points.ToString();
             if (pPointsGap == 0)
             {
                 gap.text = "-";
@@ -1200,7 +1200,7 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
                 playerHighlight.SetActive(true);
                 if (!scrollbarAlreadySet)
                 {
-                    _TeamPositionScrollbar.value = 1 - ((float)pPos / ((float)pRiderNumber - 1));
+                    _TeamPositionScrollbar.value = 1 - ((float)pPos / ((float)pTeamNumber - 1));
                 }
             }
         }
@@ -1233,13 +1233,13 @@ namespace TaldeNix.GALMELIA.Behaviours.SceneManagers
             }
 
             TextMeshProUGUI position = ManufacutrerPositionModule.transform.Find("Data").Find("PositionValue").GetComponent<TextMeshProUGUI>();
-            TextMeshProUGUI points3 = ManufacutrerPositionModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
+            TextMeshProUGUI pointsText = ManufacutrerPositionModule.transform.Find("Data").Find("PointsValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI manufacturer = ManufacutrerPositionModule.transform.Find("Data").Find("ManufacturerValue").GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI gap = ManufacutrerPositionModule.transform.Find("Data").Find("GapValue").GetComponent<TextMeshProUGUI>();
 
 
             position.text = pPos.ToString();
-            points3.text = points.ToString();
+            pointsText.text = points.ToString();
             manufacturer.text = pManufacturerName;
             if (pPointsGap == 0)
             {

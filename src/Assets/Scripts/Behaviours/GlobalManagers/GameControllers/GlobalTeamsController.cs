@@ -933,9 +933,9 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
 
         private void setManufacturersList()
         {
-            for (int _teamIndex = 0; _teamIndex < MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList.Count; _teamIndex++)
+            for (int _manufacturerIndex = 0; _manufacturerIndex < MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList.Count; _manufacturerIndex++)
             {
-                _manufacturerGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[_teamIndex];
+                _manufacturerGO = (GameObject)MainSceneGlobalSmanager.saveDatasManager.ManufacturersArrayList[_manufacturerIndex];
                 _manufacturersList.Add(_manufacturerGO.GetComponent<BikeData>());
             }
         }
@@ -1060,7 +1060,7 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
             _inSuperpoleState = true;
             MainSceneUISmanager _uiScene = MainSceneUISmanager.instance;
 
-            List<RiderData> riderData2Tab = new List<RiderData>();
+            List<RiderData> superpole1Riders = new List<RiderData>();
 
             RectTransform _rectT = MainSceneUISmanager.Superpole1ResultsContent.GetComponent<RectTransform>();
             if (_teamsRidersList.Count > 20)
@@ -1073,26 +1073,26 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
                 _teamsRidersList[_riderIndex].BestFreePracticeTime = _riderIndex;
                 if (_riderIndex > 9)
                 {
-                    riderData2Tab.Add(_teamsRidersList[_riderIndex]);
+                    superpole1Riders.Add(_teamsRidersList[_riderIndex]);
                 }
             }
 
-            riderData2Tab.Sort((RiderData a, RiderData b) => a.getBestQualifyingTime().CompareTo(b.getBestQualifyingTime()));
-            for (int _riderIndex = 0; _riderIndex < riderData2Tab.Count; _riderIndex++)
+            superpole1Riders.Sort((RiderData a, RiderData b) => a.getBestQualifyingTime().CompareTo(b.getBestQualifyingTime()));
+            for (int _riderIndex = 0; _riderIndex < superpole1Riders.Count; _riderIndex++)
             {
-                _uiScene.displaySuperpole1Results(_riderIndex + 1, riderData2Tab[_riderIndex].team.Information.color,
-                    riderData2Tab[_riderIndex].Information.Name,
-                    riderData2Tab[_riderIndex].team.Information.name,
-                    riderData2Tab[_riderIndex].getBestQualifyingTime(),
-                    riderData2Tab[_riderIndex].getBestQualifyingTime() - riderData2Tab[0].getBestQualifyingTime(),
-                    riderData2Tab[_riderIndex].Information.RaceNumber, riderData2Tab.Count, riderData2Tab[_riderIndex].team.isPlayerTeam, _playerTeamHasBeenDisplayed);
+                _uiScene.displaySuperpole1Results(_riderIndex + 1, superpole1Riders[_riderIndex].team.Information.color,
+                    superpole1Riders[_riderIndex].Information.Name,
+                    superpole1Riders[_riderIndex].team.Information.name,
+                    superpole1Riders[_riderIndex].getBestQualifyingTime(),
+                    superpole1Riders[_riderIndex].getBestQualifyingTime() - superpole1Riders[0].getBestQualifyingTime(),
+                    superpole1Riders[_riderIndex].Information.RaceNumber, superpole1Riders.Count, superpole1Riders[_riderIndex].team.isPlayerTeam, _playerTeamHasBeenDisplayed);
 
-                GetRiderDataByName(riderData2Tab[_riderIndex].Information.Name).BestFreePracticeTime = _riderIndex + 10;
+                GetRiderDataByName(superpole1Riders[_riderIndex].Information.Name).BestFreePracticeTime = _riderIndex + 10;
                 if (_riderIndex < 2)
                 {
-                    if (riderData2Tab[_riderIndex].team.isPlayerTeam)
+                    if (superpole1Riders[_riderIndex].team.isPlayerTeam)
                     {
-                        if (riderData2Tab[_riderIndex].Information.IsRider1)
+                        if (superpole1Riders[_riderIndex].Information.IsRider1)
                         {
                             MainSceneGlobalSmanager.playerTeamData.SeasonProgression.Rider1IsInSuperpole2 = true;
                         }
@@ -1104,13 +1104,13 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
                 }
                 else
                 {
-                    GetRiderDataByName(riderData2Tab[_riderIndex].Information.Name).BestQualifyingTime = riderData2Tab[_riderIndex].getBestQualifyingTime();
-                    GetRiderDataByName(riderData2Tab[_riderIndex].Information.Name).OrderInStartingGrid = _riderIndex + 10;
+                    GetRiderDataByName(superpole1Riders[_riderIndex].Information.Name).BestQualifyingTime = superpole1Riders[_riderIndex].getBestQualifyingTime();
+                    GetRiderDataByName(superpole1Riders[_riderIndex].Information.Name).OrderInStartingGrid = _riderIndex + 10;
 
-                    MainSceneGlobalSmanager.saveDatasManager.ChangeBestQualifyingTime(riderData2Tab[_riderIndex].getBestQualifyingTime(), riderData2Tab[_riderIndex].Information.RiderID - 1);
-                    MainSceneGlobalSmanager.saveDatasManager.ChangeStartingGridOrder(_riderIndex + 10, riderData2Tab[_riderIndex].Information.RiderID - 1);
+                    MainSceneGlobalSmanager.saveDatasManager.ChangeBestQualifyingTime(superpole1Riders[_riderIndex].getBestQualifyingTime(), superpole1Riders[_riderIndex].Information.RiderID - 1);
+                    MainSceneGlobalSmanager.saveDatasManager.ChangeStartingGridOrder(_riderIndex + 10, superpole1Riders[_riderIndex].Information.RiderID - 1);
                 }
-                if (riderData2Tab[_riderIndex].team.isPlayerTeam)
+                if (superpole1Riders[_riderIndex].team.isPlayerTeam)
                 {
                     _playerTeamHasBeenDisplayed = true;
                 }
@@ -1122,35 +1122,35 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
             bool _playerTeamHasBeenDisplayed = false;
             MainSceneUISmanager _uiScene = MainSceneUISmanager.instance;
 
-            List<RiderData> riderData2Tab = new List<RiderData>();
+            List<RiderData> superpole2Riders = new List<RiderData>();
 
             _teamsRidersList.Sort((RiderData a, RiderData b) => a.BestFreePracticeTime.CompareTo(b.BestFreePracticeTime));
             for (int _riderIndex = 0; _riderIndex < _teamsRidersList.Count; _riderIndex++)
             {
                 if (_riderIndex < 12)
                 {
-                    riderData2Tab.Add(_teamsRidersList[_riderIndex]);
+                    superpole2Riders.Add(_teamsRidersList[_riderIndex]);
                 }
                 else
                     break;
             }
 
-            riderData2Tab.Sort((RiderData a, RiderData b) => a.getBestQualifyingTime().CompareTo(b.getBestQualifyingTime()));
-            for (int _riderIndex = 0; _riderIndex < riderData2Tab.Count; _riderIndex++)
+            superpole2Riders.Sort((RiderData a, RiderData b) => a.getBestQualifyingTime().CompareTo(b.getBestQualifyingTime()));
+            for (int _riderIndex = 0; _riderIndex < superpole2Riders.Count; _riderIndex++)
             {
-                _uiScene.displaySuperpole2Results(_riderIndex + 1, riderData2Tab[_riderIndex].team.Information.color,
-                    riderData2Tab[_riderIndex].Information.Name,
-                    riderData2Tab[_riderIndex].team.Information.name,
-                    riderData2Tab[_riderIndex].getBestQualifyingTime(),
-                    riderData2Tab[_riderIndex].getBestQualifyingTime() - riderData2Tab[0].getBestQualifyingTime(),
-                    riderData2Tab[_riderIndex].Information.RaceNumber, riderData2Tab.Count, riderData2Tab[_riderIndex].team.isPlayerTeam, _playerTeamHasBeenDisplayed);
+                _uiScene.displaySuperpole2Results(_riderIndex + 1, superpole2Riders[_riderIndex].team.Information.color,
+                    superpole2Riders[_riderIndex].Information.Name,
+                    superpole2Riders[_riderIndex].team.Information.name,
+                    superpole2Riders[_riderIndex].getBestQualifyingTime(),
+                    superpole2Riders[_riderIndex].getBestQualifyingTime() - superpole2Riders[0].getBestQualifyingTime(),
+                    superpole2Riders[_riderIndex].Information.RaceNumber, superpole2Riders.Count, superpole2Riders[_riderIndex].team.isPlayerTeam, _playerTeamHasBeenDisplayed);
 
-                GetRiderDataByName(riderData2Tab[_riderIndex].Information.Name).BestQualifyingTime = riderData2Tab[_riderIndex].getBestQualifyingTime();
-                GetRiderDataByName(riderData2Tab[_riderIndex].Information.Name).OrderInStartingGrid = (_riderIndex);
+                GetRiderDataByName(superpole2Riders[_riderIndex].Information.Name).BestQualifyingTime = superpole2Riders[_riderIndex].getBestQualifyingTime();
+                GetRiderDataByName(superpole2Riders[_riderIndex].Information.Name).OrderInStartingGrid = (_riderIndex);
 
-                MainSceneGlobalSmanager.saveDatasManager.ChangeBestQualifyingTime(riderData2Tab[_riderIndex].getBestQualifyingTime(), riderData2Tab[_riderIndex].Information.RiderID - 1);
-                MainSceneGlobalSmanager.saveDatasManager.ChangeStartingGridOrder(_riderIndex, riderData2Tab[_riderIndex].Information.RiderID - 1);
-                if (riderData2Tab[_riderIndex].team.isPlayerTeam)
+                MainSceneGlobalSmanager.saveDatasManager.ChangeBestQualifyingTime(superpole2Riders[_riderIndex].getBestQualifyingTime(), superpole2Riders[_riderIndex].Information.RiderID - 1);
+                MainSceneGlobalSmanager.saveDatasManager.ChangeStartingGridOrder(_riderIndex, superpole2Riders[_riderIndex].Information.RiderID - 1);
+                if (superpole2Riders[_riderIndex].team.isPlayerTeam)
                 {
                     _playerTeamHasBeenDisplayed = true;
                 }

@@ -13,11 +13,11 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.UIControllers {
         //----------------------------------------------------------------------------------------------//
 
         public void init () {
-            _crashDemoBtn.onClick.AddListener(() => { clickBackwarderBtn(_crashDemoBtn); }); 
+            _crashDemoBtn.onClick.AddListener(() => { clickCrashDemoBtn(_crashDemoBtn); }); 
             _mindlastBtn.onClick.AddListener(() => { DoMindblast(_mindlastBtn); }); 
         }
         
-        private void clickBackwarderBtn(Button pButtonTrigger) {
+        private void clickCrashDemoBtn(Button pButtonTrigger) {
             PlayerManager.getSelectedPlayerMoto().checkCrash(100.0f);
         }
 

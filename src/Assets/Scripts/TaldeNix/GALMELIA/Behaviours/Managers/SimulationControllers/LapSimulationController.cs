@@ -52,10 +52,10 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.SimulationControllers {
 				float vStatAdjustedTopSpeed = pTopSpeed * vStatRandomness;
 				vSpeedAvg = getSpeedBySegment(splineSegment, vStatAdjustedCornerEntry, vStatAdjustedCornerExit, vStatAdjustedTopSpeed);
 			} else {
-				float vStatAdjustedCornerEntry = 1 - (1 - PackageBehaviour.getRandomStatVariation());
-				pCornerEntry *= vStatAdjustedCornerEntry;
-				pCornerExit *= vStatAdjustedCornerEntry;
-				pTopSpeed *= vStatAdjustedCornerEntry;
+				float vStatRandomness = 1 - (1 - PackageBehaviour.getRandomStatVariation());
+				pCornerEntry *= vStatRandomness;
+				pCornerExit *= vStatRandomness;
+				pTopSpeed *= vStatRandomness;
 				vSpeedAvg = getSpeedBySegment(splineSegment, pCornerEntry * 1000, pCornerExit * 1000, pTopSpeed * 1000);
 			}
 			float vSegmentLength = splineSegment.Length;
