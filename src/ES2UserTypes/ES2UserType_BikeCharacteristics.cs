@@ -18,7 +18,7 @@ public class ES2UserType_BikeCharacteristics : ES2Type
     public override object Read(ES2Reader reader)
     {
         BikeCharacteristics characteristics = new BikeCharacteristics();
-        Read(reader, (object)characteristics);
+        Read(reader, characteristics);
         return characteristics;
     }
 

@@ -25,7 +25,7 @@ public class ES2UserType_BikeData : ES2Type
     public override object Read(ES2Reader reader)
     {
         BikeData bike = GetOrCreate<BikeData>();
-        Read(reader, (object)bike);
+        Read(reader, bike);
         return bike;
     }
 

@@ -15,7 +15,7 @@ public class ES2UserType_BikeHealthStatus : ES2Type
     public override object Read(ES2Reader reader)
     {
         BikeHealthStatus health = new BikeHealthStatus();
-        Read(reader, (object)health);
+        Read(reader, health);
         return health;
     }
 

@@ -18,7 +18,7 @@ public class ES2UserType_BikeInformation : ES2Type
     public override object Read(ES2Reader reader)
     {
         BikeInformation information = new BikeInformation();
-        Read(reader, (object)information);
+        Read(reader, information);
         return information;
     }
 

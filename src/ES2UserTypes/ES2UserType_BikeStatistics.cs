@@ -13,7 +13,7 @@ public class ES2UserType_BikeStatistics : ES2Type
     public override object Read(ES2Reader reader)
     {
         BikeStatistics statistics = new BikeStatistics();
-        Read(reader, (object)statistics);
+        Read(reader, statistics);
         return statistics;
     }
 

@@ -17,7 +17,7 @@ public class ES2UserType_BikeTraits : ES2Type
     public override object Read(ES2Reader reader)
     {
         BikeTraits traits = new BikeTraits();
-        Read(reader, (object)traits);
+        Read(reader, traits);
         return traits;
     }
 

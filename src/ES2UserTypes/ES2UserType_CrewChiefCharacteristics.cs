@@ -18,7 +18,7 @@ public class ES2UserType_CrewChiefCharacteristics : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefCharacteristics characteristics = new CrewChiefCharacteristics();
-        Read(reader, (object)characteristics);
+        Read(reader, characteristics);
         return characteristics;
     }
 

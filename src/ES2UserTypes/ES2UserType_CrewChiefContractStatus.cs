@@ -16,7 +16,7 @@ public class ES2UserType_CrewChiefContractStatus : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefContractStatus contractStatus = new CrewChiefContractStatus();
-        Read(reader, (object)contractStatus);
+        Read(reader, contractStatus);
         return contractStatus;
     }
 

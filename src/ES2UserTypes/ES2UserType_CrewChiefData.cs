@@ -26,7 +26,7 @@ public class ES2UserType_CrewChiefData : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefData crewChief = GetOrCreate<CrewChiefData>();
-        Read(reader, (object)crewChief);
+        Read(reader, crewChief);
         return crewChief;
     }
 

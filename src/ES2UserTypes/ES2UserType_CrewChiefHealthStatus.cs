@@ -16,7 +16,7 @@ public class ES2UserType_CrewChiefHealthStatus : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefHealthStatus health = new CrewChiefHealthStatus();
-        Read(reader, (object)health);
+        Read(reader, health);
         return health;
     }
 

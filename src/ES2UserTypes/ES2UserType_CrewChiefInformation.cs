@@ -21,7 +21,7 @@ public class ES2UserType_CrewChiefInformation : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefInformation information = new CrewChiefInformation();
-        Read(reader, (object)information);
+        Read(reader, information);
         return information;
     }
 

@@ -17,7 +17,7 @@ public class ES2UserType_CrewChiefMoraleStatus : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefMoraleStatus morale = new CrewChiefMoraleStatus();
-        Read(reader, (object)morale);
+        Read(reader, morale);
         return morale;
     }
 

@@ -17,7 +17,7 @@ public class ES2UserType_CrewChiefStatistics : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefStatistics statistics = new CrewChiefStatistics();
-        Read(reader, (object)statistics);
+        Read(reader, statistics);
         return statistics;
     }
 

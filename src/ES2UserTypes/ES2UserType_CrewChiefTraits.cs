@@ -19,7 +19,7 @@ public class ES2UserType_CrewChiefTraits : ES2Type
     public override object Read(ES2Reader reader)
     {
         CrewChiefTraits traits = new CrewChiefTraits();
-        Read(reader, (object)traits);
+        Read(reader, traits);
         return traits;
     }
 

@@ -24,7 +24,7 @@ public class ES2UserType_RiderInformation : ES2Type
     public override object Read(ES2Reader reader)
     {
         RiderInformation information = new RiderInformation();
-        Read(reader, (object)information);
+        Read(reader, information);
         return information;
     }
 

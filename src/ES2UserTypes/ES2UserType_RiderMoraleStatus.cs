@@ -15,7 +15,7 @@ public class ES2UserType_RiderMoraleStatus : ES2Type
     public override object Read(ES2Reader reader)
     {
         RiderMoraleStatus morale = new RiderMoraleStatus();
-        Read(reader, (object)morale);
+        Read(reader, morale);
         return morale;
     }
 

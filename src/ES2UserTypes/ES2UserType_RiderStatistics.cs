@@ -27,7 +27,7 @@ public class ES2UserType_RiderStatistics : ES2Type
     public override object Read(ES2Reader reader)
     {
         RiderStatistics statistics = new RiderStatistics();
-        Read(reader, (object)statistics);
+        Read(reader, statistics);
         return statistics;
     }
 

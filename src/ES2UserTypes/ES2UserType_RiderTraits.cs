@@ -17,7 +17,7 @@ public class ES2UserType_RiderTraits : ES2Type
     public override object Read(ES2Reader reader)
     {
         RiderTraits traits = new RiderTraits();
-        Read(reader, (object)traits);
+        Read(reader, traits);
         return traits;
     }
 

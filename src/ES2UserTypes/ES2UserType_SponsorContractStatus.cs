@@ -16,7 +16,7 @@ public class ES2UserType_SponsorContractStatus : ES2Type
     public override object Read(ES2Reader reader)
     {
         SponsorContractStatus contractStatus = new SponsorContractStatus();
-        Read(reader, (object)contractStatus);
+        Read(reader, contractStatus);
         return contractStatus;
     }
 

@@ -22,7 +22,7 @@ public class ES2UserType_SponsorData : ES2Type
     public override object Read(ES2Reader reader)
     {
         SponsorData sponsor = GetOrCreate<SponsorData>();
-        Read(reader, (object)sponsor);
+        Read(reader, sponsor);
         return sponsor;
     }
 

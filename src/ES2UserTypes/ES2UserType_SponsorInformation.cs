@@ -18,7 +18,7 @@ public class ES2UserType_SponsorInformation : ES2Type
     public override object Read(ES2Reader reader)
     {
         SponsorInformation information = new SponsorInformation();
-        Read(reader, (object)information);
+        Read(reader, information);
         return information;
     }
 

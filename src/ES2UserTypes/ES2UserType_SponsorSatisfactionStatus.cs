@@ -19,7 +19,7 @@ public class ES2UserType_SponsorSatisfactionStatus : ES2Type
     public override object Read(ES2Reader reader)
     {
         SponsorSatisfactionStatus satisfaction = new SponsorSatisfactionStatus();
-        Read(reader, (object)satisfaction);
+        Read(reader, satisfaction);
         return satisfaction;
     }
 

@@ -164,7 +164,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 
             int _totalMinutes = (int)pTotalSecondes / 60;
             int _restSeconde = (int)(pTotalSecondes - (_totalMinutes * 60));
-            float _restMilliSeconde = ((pTotalSecondes - Mathf.Floor((float)pTotalSecondes)) * 1000);
+            float _restMilliSeconde = ((pTotalSecondes - Mathf.Floor(pTotalSecondes)) * 1000);
 
             if (_totalMinutes == 0)
             {

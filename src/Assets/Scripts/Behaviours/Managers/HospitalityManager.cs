@@ -579,7 +579,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 					if(_teamData.PlayerTeamSponsors.Sponsor1Hired)
 					{
 						_teamSponsorsManagementFSM.SendEvent("ResetSponsor1Data");
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + percentageToAdd / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + percentageToAdd / 100));
 						_teamSponsorsManagementFSM.SendEvent("UpdateSponsor1Data");
 					}
 					break;
@@ -587,7 +587,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 					if (_teamData.PlayerTeamSponsors.Sponsor2Hired)
 					{
 						_teamSponsorsManagementFSM.SendEvent("ResetSponsor2Data");
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + percentageToAdd / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + percentageToAdd / 100));
 						_teamSponsorsManagementFSM.SendEvent("UpdateSponsor2Data");
 					}
 					break;
@@ -645,13 +645,13 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 				switch (currentLevel)
 				{
 					case 1:
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + bonusLevel1 / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + bonusLevel1 / 100));
 						break;
 					case 2:
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + bonusLevel2 / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + bonusLevel2 / 100));
 						break;
 					case 3:
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + bonusLevel3 / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor1MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor1.Information.MonthlyFunding * (1 + bonusLevel3 / 100));
 						break;
 				}
 			}
@@ -660,13 +660,13 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
 				switch (currentLevel)
 				{
 					case 1:
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + bonusLevel1 / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + bonusLevel1 / 100));
 						break;
 					case 2:
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + bonusLevel2 / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + bonusLevel2 / 100));
 						break;
 					case 3:
-						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = (int)(Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + bonusLevel3 / 100)));
+						FsmVariables.GlobalVariables.FindFsmInt("Sponsor2MonthlyFundingInt").Value = Mathf.RoundToInt(_teamData.PlayerTeamSponsors.Sponsor2.Information.MonthlyFunding * (1 + bonusLevel3 / 100));
 						break;
 				}
 			}
