@@ -804,8 +804,7 @@ namespace TaldeNix.GALMELIA.Behaviours {
             else if (distance < 0) {
                 distance += waySpline.Length;
             }
-            Vector3 trackPosition = waySpline.InterpolateByDistanceFast(distance) + waySpline.transform.position;
-            return trackPosition;
+            return waySpline.InterpolateByDistanceFast(distance) + waySpline.transform.position;
         }
         //Calculate the rotation depending of the spline
         private Quaternion getAngle(float pDistance, CurvySpline waySpline) {
@@ -1047,8 +1046,7 @@ namespace TaldeNix.GALMELIA.Behaviours {
         }
 
         public float getStatBySegment() {
-            SegmentBehaviour tempSeg = _myRider.segment.GetComponent<SegmentBehaviour>();
-            return getStatBySegment(tempSeg);
+            return getStatBySegment(_myRider.segment.GetComponent<SegmentBehaviour>());
         }
 
         public float getStatBySegment(SegmentBehaviour pSegment) {
@@ -1086,14 +1084,12 @@ namespace TaldeNix.GALMELIA.Behaviours {
 
         public float getAttackDuelFactor() {
             float segSpeed = RaceManager.getSegment(splineDistance, RaceManager.waySpline).getSpeedBySegment(this);
-            float elapsed = (segSpeed + _myBike.baseSpeed + globalSpeed) * _myRider.attackDuelFactorModificator;
-            return elapsed;
+            return (segSpeed + _myBike.baseSpeed + globalSpeed) * _myRider.attackDuelFactorModificator;
         }
 
         public float getDefenseDuelFactor() {
             float segSpeed = RaceManager.getSegment(splineDistance, RaceManager.waySpline).getSpeedBySegment(this);
-            float elapsed = (segSpeed + myBike.baseSpeed + globalSpeed) * _myRider.defenceDuelFactorModificatio;
-            return elapsed;
+            return (segSpeed + myBike.baseSpeed + globalSpeed) * _myRider.defenceDuelFactorModificatio;
         }
 
         public float getTraveledDistance(bool realDistance) {

@@ -246,8 +246,7 @@ namespace TaldeNix.GALMELIA.Behaviours
                     break;
             }
 
-            float correction = (levelSpeed * (maxSpeed - minSpeed) / 1000) + minSpeed;
-            return correction;
+            return (levelSpeed * (maxSpeed - minSpeed) / 1000) + minSpeed;
         }
 
         /// <summary>

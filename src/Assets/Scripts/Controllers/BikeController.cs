@@ -85,13 +85,11 @@ namespace TaldeNix.GALMELIA.Controllers
                 targetSpeed = _myPackage.myRider.targetSpeed;
             }
 
-            Dictionary<string, float> statAndTargetSpeed = new Dictionary<string, float>
+            return new Dictionary<string, float>
             {
                 { pStatKey, stat  },
                 { pTargetSpeedKey,   targetSpeed }
             };
-
-            return (statAndTargetSpeed);
         }
 
         private void moveToSpline(float pStat, float pTargetSpeed, bool waySplineUsed)

@@ -1161,8 +1161,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers
                 pDistance -= splineUsed.Length;
             }
 
-            CurvySplineSegment segment = splineUsed.DistanceToSegment(pDistance, CurvyClamping.Clamp);
-            return segment.GetComponent<SegmentBehaviour>();
+            return splineUsed.DistanceToSegment(pDistance, CurvyClamping.Clamp).GetComponent<SegmentBehaviour>();
         }
 
         // Convertir un temps donné en secondes en un format (HH:MM:SS)

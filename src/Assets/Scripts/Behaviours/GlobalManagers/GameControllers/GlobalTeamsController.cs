@@ -1305,13 +1305,11 @@ namespace TaldeNix.GALMELIA.Behaviours.GlobalManagers.GameControllers
 
         public RiderData GetRiderDataByName(string pName)
         {
-            RiderData _rider = null;
             foreach (RiderData riderData in _teamsRidersList)
             {
                 if (riderData.Information.Name == pName)
                 {
-                    _rider = riderData;
-                    return _rider;
+                    return riderData;
                 }
             }
             throw new Exception("Le rider n'a pas été trouvé!!!");

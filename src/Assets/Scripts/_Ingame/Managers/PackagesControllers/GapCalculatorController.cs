@@ -107,9 +107,7 @@ public class GapCalculatorController
                 firstPackage = gapCalcultors[i];
             }
 
-            float time = claculateGapEnterTwoGapPoint(firstPackage,targetGapController2, packageTraveledDistance);
-
-            return time;
+            return claculateGapEnterTwoGapPoint(firstPackage,targetGapController2, packageTraveledDistance);
         }   
 
         private static float claculateGapEnterTwoGapPoint(GapPointController targetGapController1, GapPointController targetGapController2, float traveledDistance)

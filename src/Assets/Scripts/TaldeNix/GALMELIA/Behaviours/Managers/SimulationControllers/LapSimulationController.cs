@@ -78,8 +78,7 @@ namespace TaldeNix.GALMELIA.Behaviours.Managers.SimulationControllers {
 				return _waySpline;
 			}
 			else {
-				CurvySpline vWaySplineInstance = Object.Instantiate(GlobalManager.CurrentTrackGO.GetComponent<TrackData>().WaySpline.GetComponent<CurvySpline>());
-				return vWaySplineInstance;
+				return Object.Instantiate(GlobalManager.CurrentTrackGO.GetComponent<TrackData>().WaySpline.GetComponent<CurvySpline>());
 			}
 		}
 
